@@ -1,11 +1,7 @@
 using logger;
 using LoadResources;
-using MetierMod;
-using RepClient;
 using RepCommon;
-using RepGeneric.Business;
 using RepGestionBase;
-using RepGestionBase.Query;
 using RepGestionBase.Replication;
 using RepGestionSQL;
 using System;

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using RepCommon;
-using RepCommon.Forms;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using RepGestionSQL;
-using TemplateObjet.API;
 
 namespace norteRo.Metier.Mouvement.Entrer
 {

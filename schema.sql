@@ -1,0 +1,106 @@
+-- Tables, vues et règles dont les jobs ont besoin, dans leur forme la plus simple (clé primaire no_<table>).
+
+-- 003_norteRoMetier : import
+CREATE TABLE ref_mapping (
+    no_ref_mapping bigserial PRIMARY KEY,
+    no_param_referencier bigint,
+    code_mapping text,
+    typemapping integer,
+    no_aucun bigint, no_categorie1 bigint, no_categorie2 bigint, no_categorie3 bigint, no_categorie4 bigint,
+    no_niveau1 bigint, no_niveau2 bigint, no_niveau3 bigint, no_niveau4 bigint, no_marque bigint,
+    no_fournisseur bigint, no_magasin bigint, no_classification bigint, no_saison bigint, no_collection bigint,
+    no_grille_taille bigint, no_pays bigint,
+    quarantaine smallint NOT NULL DEFAULT 0
+);
+
+CREATE TABLE param_referencier (
+    no_param_referencier bigserial PRIMARY KEY,
+    no_fournisseur bigint,
+    no_mappage_referencier bigint,
+    donneexml text,
+    libelle text
+);
+
+-- 003_norteRoMetier : mouvements
+CREATE TABLE article (
+    no_article bigserial PRIMARY KEY,
+    no_critmod bigint,
+    no_dispotaille bigint,
+    ordre integer
+);
+
+CREATE TABLE entcde (
+    no_entcde bigserial PRIMARY KEY,
+    no_magasin bigint,
+    tag text
+);
+
+CREATE TABLE entmvt (
+    no_entmvt bigserial PRIMARY KEY,
+    flag_type integer NOT NULL DEFAULT 0,
+    maj integer NOT NULL DEFAULT 0,
+    annulation boolean NOT NULL DEFAULT false,
+    maj_pv boolean,
+    libelle text,
+    coef_pa numeric,
+    date_valeur timestamp,
+    no_collection bigint,
+    qte numeric,
+    politique_saisie integer,
+    politique_prix_cession integer,
+    politique_prix_boutique integer,
+    auto_coef boolean,
+    reliquat boolean,
+    date_validite timestamp
+);
+
+CREATE TABLE cdemvt (
+    no_cdemvt bigserial PRIMARY KEY,
+    no_entmvt bigint REFERENCES entmvt ON DELETE CASCADE,
+    no_entcde bigint
+);
+
+CREATE TABLE mvtmagasin (
+    no_mvtmagasin bigserial PRIMARY KEY,
+    no_entmvt bigint REFERENCES entmvt ON DELETE CASCADE,
+    no_magasin bigint,
+    emission boolean,
+    tag text,
+    coef_pa numeric,
+    no_mvtmagasinlien bigint
+);
+
+CREATE TABLE ligmvt (
+    no_ligmvt bigserial PRIMARY KEY,
+    no_entmvt bigint REFERENCES entmvt ON DELETE CASCADE,
+    no_critmod bigint,
+    no_magasin_e bigint,
+    no_magasin_r bigint,
+    no_ligmvtlien bigint
+);
+
+CREATE TABLE detmvt (
+    no_detmvt bigserial PRIMARY KEY,
+    no_ligmvt bigint REFERENCES ligmvt ON DELETE CASCADE,
+    no_article bigint,
+    ordre integer,
+    qte numeric,
+    pa numeric,
+    pa_hc numeric
+);
+
+CREATE TABLE valorisation (
+    no_valorisation bigserial PRIMARY KEY,
+    no_profil bigint,
+    no_critmod bigint,
+    no_dispotaille bigint,
+    pa numeric,
+    pcf numeric
+);
+
+CREATE TABLE valorisationlien (
+    no_valorisationlien bigserial PRIMARY KEY,
+    no_valorisation bigint REFERENCES valorisation ON DELETE CASCADE,
+    no_ligmvt bigint,
+    quarantaine smallint NOT NULL DEFAULT 0
+);

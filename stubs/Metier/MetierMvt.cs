@@ -338,6 +338,8 @@ namespace norteRo.Metier.Mouvement
                     }
                     metier.AddEnteteTransfert((long)line.No_MagasinE, (long)line.No_MagasinR, out var MvtMagasinEmi, out var MvtMagasinRece);
                     metier.SetMvtMagasinsTag(MvtMagasinEmi, line.TagTra);
+                    if (MvtMagasinRece != null)
+                        metier.SetMvtMagasinsTag(MvtMagasinRece, line.TagTra);
                     foreach (LigneTra.CTailles tailleLine in line.Tailles.Values)
                         metier.GetTransfert((long)line.No_MagasinE, (long)line.No_MagasinR, (long)line.No_CritMod, MvtTransfert.TypeLigneAffiche.Demande)
                             .SetQuantite(ContexteMetier, tailleLine.Ordre, tailleLine.Qte);

@@ -143,13 +143,14 @@ namespace norteRo.Metier.Mouvement
                             metier.SetAutoCoefficient(AutoCoef);
                             DicMetierMvt.Add(CleUniciteImport, metier);
 
+                            MetierMvt metierCloture = metier;
                             metier.BeginTransation(ContexteMetier, true, true).InterContexteTransaction.EvCloture += (sender, e) =>
                                 {
                                     if (ClotureAuto)
                                     {
-                                        metier.SetValideMvt(ContexteMetier, false);
+                                        metierCloture.SetValideMvt(ContexteMetier, false);
                                         Dictionary<string, MetierMvt> hlist = new Dictionary<string, MetierMvt>();
-                                        hlist.Add("", metier);
+                                        hlist.Add("", metierCloture);
                                         EcritureJournalNegatif(ContexteMetier, true, hlist, ulog);
                                     }
                                 };

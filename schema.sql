@@ -104,3 +104,74 @@ CREATE TABLE valorisationlien (
     no_ligmvt bigint,
     quarantaine smallint NOT NULL DEFAULT 0
 );
+
+-- Profils, magasins et vendeurs. Magasins et vendeurs prennent leur numéro dans une même séquence :
+-- la source "Objectifs" les désigne tous deux par ce numéro (NoEntite).
+CREATE TABLE profil (
+    no_profil bigserial PRIMARY KEY,
+    nom text UNIQUE
+);
+
+CREATE SEQUENCE entite_seq;
+
+CREATE TABLE groupe_coherent (
+    no_groupe_coherent bigserial PRIMARY KEY,
+    nom text
+);
+
+CREATE TABLE magasin (
+    no_magasin bigint PRIMARY KEY DEFAULT nextval('entite_seq'),
+    nom text NOT NULL DEFAULT '',
+    virtuel boolean NOT NULL DEFAULT false,
+    no_magasin_virtuel bigint,
+    no_groupe_coherent bigint
+);
+
+CREATE TABLE vendeur (
+    no_vendeur bigint PRIMARY KEY DEFAULT nextval('entite_seq'),
+    nom text NOT NULL DEFAULT '',
+    no_magasin bigint
+);
+
+-- 001_Objectif
+CREATE TABLE objectif (
+    no_objectif bigserial PRIMARY KEY,
+    no_magasin bigint,
+    date_vte date,
+    ca_prev numeric
+);
+
+CREATE TABLE objectifs_vendeur (
+    no_objectifs_vendeur bigserial PRIMARY KEY,
+    no_vendeur bigint,
+    date_vte date,
+    ca_prev numeric
+);
+
+-- Les ventes (documents du front office), par magasin et vendeur
+CREATE TABLE fo_doc (
+    no_fo_doc bigserial PRIMARY KEY,
+    no_magasin bigint,
+    no_vendeur bigint,
+    date_doc timestamp,
+    montant numeric
+);
+
+-- Objectif et réalisé d'une entité (magasin ou vendeur) pour un jour ; DescriptionObjectif en donne le type
+CREATE VIEW objectifs AS
+SELECT j.no_magasin::text AS noentite, j.jour,
+       COALESCE((SELECT sum(ca_prev) FROM objectif o WHERE o.no_magasin = j.no_magasin AND o.date_vte = j.jour), 0) AS objectify,
+       COALESCE((SELECT sum(montant) FROM fo_doc f WHERE f.no_magasin = j.no_magasin AND f.date_doc::date = j.jour), 0) AS objectify1,
+       true AS ecriturepossible, 'Magasin'::text AS descriptionobjectif
+FROM (SELECT no_magasin, date_vte AS jour FROM objectif UNION SELECT no_magasin, date_doc::date FROM fo_doc) j
+UNION ALL
+SELECT j.no_vendeur::text, j.jour,
+       COALESCE((SELECT sum(ca_prev) FROM objectifs_vendeur o WHERE o.no_vendeur = j.no_vendeur AND o.date_vte = j.jour), 0),
+       COALESCE((SELECT sum(montant) FROM fo_doc f WHERE f.no_vendeur = j.no_vendeur AND f.date_doc::date = j.jour), 0),
+       true, 'Vendeur'::text
+FROM (SELECT no_vendeur, date_vte AS jour FROM objectifs_vendeur UNION SELECT no_vendeur, date_doc::date FROM fo_doc WHERE no_vendeur IS NOT NULL) j;
+
+CREATE RULE objectifs_delete AS ON DELETE TO objectifs DO INSTEAD (
+    DELETE FROM objectif WHERE no_magasin::text = OLD.noentite;
+    DELETE FROM objectifs_vendeur WHERE no_vendeur::text = OLD.noentite
+);

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 
 using RepCommon;
-using RepCommon.Date;
 
 using RepGestionBase;
 using RepGestionBase.Replication;

@@ -1,6 +1,5 @@
 using System;
 using RepCommon;
-using RepCommon.Date;
 using TemplateObjet.ParamsControl;
 
 namespace Objectif

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using InfosReaders;
 using RepCommon;
 using System.Globalization;
-using Behaviors;
 using LoadResources;
 using Listes;
 using RepGestionBase;
@@ -15,7 +14,6 @@ using AvControl;
 using GraphStat;
 using System.ComponentModel;
 using TemplateObjet;
-using VReport;
 using TemplateObjet.API;
 using static TemplateObjet.API.FormatDate;
 using AvTextBox;
@@ -23,11 +21,7 @@ using AvForm;
 using Objectif.Object;
 using IOLicence;
 using LienSGBDM;
-using LienSGBDM.Fields;
 using PlugIns;
-using PlugInsView;
-using Parametre;
-using Listes.Data;
 
 namespace Objectif
 {
@@ -272,6 +266,10 @@ namespace Objectif
 				_TotalCumulSemObjToDoA1 = 0;
 				_TotalCumulSemObjDoneA = 0;
 				_TotalCumulSemObjDoneA1 = 0;
+				_TotalCumulObjToDoA = 0;
+				_TotalCumulObjToDoA1 = 0;
+				_TotalCumulObjDoneA = 0;
+				_TotalCumulObjDoneA1 = 0;
 			};
 
 			listeObjectif1.AppelLigneParLigneArbre += (BrowseMem, Liste, date, Ligne, ItemsTrie) =>
@@ -568,7 +566,7 @@ namespace Objectif
 		{
             bool tous = vCheckTout.Checked;
             DesignProgress.Traitment dp = new DesignProgress.Traitment(LoadPack.Translate("Chargement des objectifs..."));
-            dp.TraitmentProc += (sender, e, call) =>
+            dp.TraitmentProc += (sender, e) =>
             {
                 // Remplir tout les manageobjectifs !
                 _CurrentObjectifs = new ManageObjectifs();
@@ -629,7 +627,7 @@ namespace Objectif
                 }
             };
 
-            dp.TraitmentComplete += (code, result, param) =>
+            dp.TraitmentComplete += (DesignProgress.Traitment code, Exception result, ref bool param) =>
             {
                 try
                 {
@@ -690,7 +688,7 @@ namespace Objectif
 
             {
                 DesignProgress.Traitment dp = new DesignProgress.Traitment(LoadPack.Translate("Sauvegarde des objectifs..."));
-                dp.TraitmentProc += (s, e, call) =>
+                dp.TraitmentProc += (s, e) =>
                         {
 
                             ConnectionParameters connectionParameters = new ConnectionParameters(Parametre.CurrentUser);
@@ -700,7 +698,7 @@ namespace Objectif
                             {
                                 if (_CurrentObjectifs != null && _CurrentObjectifs.NeedSave)
                                 {
-                                    SGBDM.Replicateur.Exec("delete Objectifs where " +avMagasin.GetWhere("NoEntite"));
+                                    SGBDM.Replicateur.Exec("delete from Objectifs where " +avMagasin.GetWhere("NoEntite"));
                                     _CurrentObjectifs.ExecuteSaveRequest(connectionParameters);
                                 }
                             }
@@ -717,7 +715,7 @@ namespace Objectif
                                 // Sauvegarde pour l'année précédente
                                 if (_AN1Objectifs != null && _AN1Objectifs.NeedSave)
                                 {
-                                    SGBDM.Replicateur.Exec("delete Objectifs where " +avMagasin.GetWhere("NoEntite"));
+                                    SGBDM.Replicateur.Exec("delete from Objectifs where " +avMagasin.GetWhere("NoEntite"));
                                     _AN1Objectifs.ExecuteSaveRequest(connectionParameters);
                                 }
                             }
@@ -730,7 +728,7 @@ namespace Objectif
                                 txt.ShowDialog();
                             }
                         };
-                dp.TraitmentComplete += (code, result, param) =>
+                dp.TraitmentComplete += (DesignProgress.Traitment code, Exception result, ref bool param) =>
                 {
                     if (listeObjectif1.Objectif.Row?.Table != null && listeObjectif1.Objectif.Row.Table.DataSet != null)
                     {

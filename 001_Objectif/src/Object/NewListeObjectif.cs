@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Listes;
 using AvControl;
 using LoadResources;
@@ -10,6 +11,38 @@ namespace Objectif.Object
     public class NewListeObjectif : BrowseMem<DateTime>
     {
         private IContainer components;
+
+        private ManageObjectifsGroup _Objectif;
+        private DateTime _Date = DateTime.Today;
+
+        // Les objectifs affichés
+        public ManageObjectifsGroup Objectif
+        {
+            get { return _Objectif; }
+            set { _Objectif = value; Recharger(); }
+        }
+
+        // Un jour du mois affiché
+        public DateTime Date
+        {
+            get { return _Date; }
+            set { _Date = value; Recharger(); }
+        }
+
+        // Une ligne par jour du mois
+        private void Recharger()
+        {
+            if( _Objectif == null )
+                return;
+            DateTime debut = new DateTime( _Date.Year, _Date.Month, 1 );
+            Remplir( Enumerable.Range( 0, DateTime.DaysInMonth( _Date.Year, _Date.Month ) ).Select( i => debut.AddDays( i ) ).ToList() );
+        }
+
+        // La saisie d'un objectif du jour
+        protected override void Modifier( DateTime date, BColumnHeader colonne, object valeur )
+        {
+            _Objectif[ date ].ModifierObjectif( (decimal)valeur );
+        }
 
         public NewListeObjectif( )
         {

@@ -1,4 +1,5 @@
 // Stand-in for the maker's RepCommon library: constants, SQL string helpers, progress steps.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -17,6 +18,16 @@ namespace RepCommon
         public static string GenerationIN(IEnumerable<long> Liste)
         {
             return Liste.Any() ? string.Join(",", Liste) : "NULL";
+        }
+
+        public static string FormatSQLDate(DateTime Date)
+        {
+            return Date.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        public static DateTime FromSQLDateTime(string Date)
+        {
+            return DateTime.Parse(Date, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 

@@ -51,7 +51,7 @@ namespace RepGestionBase
     // Progression d'un traitement
     public class ProgressTraitment
     {
-        public ProgressStats Stats { get; } = new ProgressStats();
+        public TemplateObjet.ProgressStats Stats { get; } = new TemplateObjet.ProgressStats();
         public bool Canceled { get; set; }
 
         public void CancelCheck()
@@ -59,26 +59,26 @@ namespace RepGestionBase
             if (Canceled)
                 throw new TemplateObjet.CancelException();
         }
-
-        public class ProgressStats
-        {
-            public List<RepCommon.ProgressStep> Steps { get; } = new List<RepCommon.ProgressStep>();
-            public int CurrentStep { get; private set; }
-            public int Maximum { get; private set; }
-
-            public void ClearSteps() { Steps.Clear(); }
-            public void AddStep(RepCommon.ProgressStep Step) { Steps.Add(Step); }
-            public void ChangeToStep(int Step, int Maximum)
-            {
-                CurrentStep = Step;
-                this.Maximum = Maximum;
-            }
-        }
     }
 }
 
 namespace TemplateObjet
 {
+    public class ProgressStats
+    {
+        public List<RepCommon.ProgressStep> Steps { get; } = new List<RepCommon.ProgressStep>();
+        public int CurrentStep { get; private set; }
+        public int Maximum { get; private set; }
+
+        public void ClearSteps() { Steps.Clear(); }
+        public void AddStep(RepCommon.ProgressStep Step) { Steps.Add(Step); }
+        public void ChangeToStep(int Step, int Maximum)
+        {
+            CurrentStep = Step;
+            this.Maximum = Maximum;
+        }
+    }
+
     public class CancelException : Exception
     {
         public CancelException() : base("Traitement annulé") { }

@@ -656,7 +656,7 @@ namespace Objectif
                             _NoEntite = _CurrentObjectifs.ObjectiveKeys.First();
                         }
 
-                        if (first) avMagasin.ContenuText = _NoEntite;
+                        if (first) ChangeEntite(_NoEntite);
                     }
                     listeObjectif1.Date = DateErronner(_CurrentObjectifs.GetLastObj(_NoEntite), _CurrentObjectifs, baseDate, _NoEntite) ? baseDate : _CurrentObjectifs.GetLastObj(_NoEntite);
                     avDate.Date = listeObjectif1.Date.Date;

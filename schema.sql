@@ -109,7 +109,12 @@ CREATE TABLE valorisationlien (
 -- la source "Objectifs" les désigne tous deux par ce numéro (NoEntite).
 CREATE TABLE profil (
     no_profil bigserial PRIMARY KEY,
-    nom text UNIQUE
+    utilisateur text UNIQUE,
+    icone text,
+    email text,
+    tel text,
+    poste text,
+    no_magasin bigint
 );
 
 CREATE SEQUENCE entite_seq;
@@ -122,6 +127,7 @@ CREATE TABLE groupe_coherent (
 CREATE TABLE magasin (
     no_magasin bigint PRIMARY KEY DEFAULT nextval('entite_seq'),
     nom text NOT NULL DEFAULT '',
+    adresse1 text, adresse2 text, adresse3 text, code_postal text, ville text, no_pays bigint,
     virtuel boolean NOT NULL DEFAULT false,
     no_magasin_virtuel bigint,
     no_groupe_coherent bigint
@@ -174,4 +180,95 @@ FROM (SELECT no_vendeur, date_vte AS jour FROM objectifs_vendeur UNION SELECT no
 CREATE RULE objectifs_delete AS ON DELETE TO objectifs DO INSTEAD (
     DELETE FROM objectif WHERE no_magasin::text = OLD.noentite;
     DELETE FROM objectifs_vendeur WHERE no_vendeur::text = OLD.noentite
+);
+
+-- 002_IMailer : messages, une copie par profil et dossier, pièces jointes en blocs
+CREATE TABLE imessage (
+    no_imessage bigserial PRIMARY KEY,
+    subject text,
+    fromname text,
+    message text,
+    smallbody text,
+    tonames text,
+    priority integer,
+    dateposted timestamp,
+    havepj integer NOT NULL DEFAULT 0
+);
+
+CREATE TABLE imessageprofil (
+    no_imessageprofil bigserial PRIMARY KEY,
+    no_imessage bigint REFERENCES imessage ON DELETE CASCADE,
+    no_profil bigint,
+    directory text,
+    shown integer NOT NULL DEFAULT 0,
+    date_modified timestamp
+);
+
+CREATE TABLE piece_jointe (
+    no_piece_jointe bigserial PRIMARY KEY,
+    no_imessage bigint REFERENCES imessage ON DELETE CASCADE,
+    nom text,
+    taille bigint,
+    total_block integer
+);
+
+CREATE TABLE piece_jointe_data (
+    no_piece_jointe_data bigserial PRIMARY KEY,
+    no_piece_jointe bigint REFERENCES piece_jointe ON DELETE CASCADE,
+    ordre integer,
+    data bytea
+);
+
+-- Groupes de profils : notifications système (SYSTEME, un par TypeInfoSyst) et listes de diffusion d'un profil (LISTE)
+CREATE TABLE groupe_profil (
+    no_groupe_profil bigserial PRIMARY KEY,
+    nom text,
+    type text,
+    no_profil bigint
+);
+
+CREATE TABLE groupe_profil_composition (
+    no_groupe_profil_composition bigserial PRIMARY KEY,
+    no_groupe_profil bigint REFERENCES groupe_profil ON DELETE CASCADE,
+    no_profil bigint,
+    actif boolean NOT NULL DEFAULT true
+);
+
+INSERT INTO groupe_profil (nom, type) VALUES ('AlerteStock', 'SYSTEME'), ('Synchronisation', 'SYSTEME'), ('MiseAJour', 'SYSTEME');
+
+-- L'annuaire : clients, fournisseurs et leurs contacts
+CREATE TABLE pays (
+    no_pays bigserial PRIMARY KEY,
+    pays text,
+    province text
+);
+
+CREATE TABLE adresses (
+    no_adresses bigserial PRIMARY KEY,
+    raisonsociale text, adresse1 text, adresse2 text, adresse3 text, code_postal text, ville text,
+    no_pays bigint
+);
+
+CREATE TABLE familleclient (
+    no_familleclient bigserial PRIMARY KEY,
+    no_adresses bigint
+);
+
+CREATE TABLE membre (
+    no_membre bigserial PRIMARY KEY,
+    nom text, prenom text, ident text, mail text, tel1 text, tel2 text,
+    no_familleclient bigint
+);
+
+CREATE TABLE fournisseur (
+    no_fournisseur bigserial PRIMARY KEY,
+    nom text, mail_sc text, mail_sl text, mail_su text, tel1 text, tel2 text, fax text,
+    adresse1 text, adresse2 text, adresse3 text, code_postal text, ville text, no_pays bigint
+);
+
+CREATE TABLE contactfournisseur (
+    no_contactfournisseur bigserial PRIMARY KEY,
+    no_fournisseur bigint,
+    nom text, prenom text, mail1 text, mail2 text, tel1 text, tel2 text, fax text,
+    adresse1 text, adresse2 text, adresse3 text, code_postal text, ville text, no_pays bigint
 );

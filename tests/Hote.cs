@@ -18,7 +18,7 @@ namespace Tests
         {
             var ctx = new ContexteMetier();
             string profil = "p" + Base.Unique();
-            ctx.SQLReader($"INSERT INTO profil (nom) VALUES ('{profil}')");
+            ctx.SQLReader($"INSERT INTO profil (utilisateur) VALUES ('{profil}')");
             SGBDM.Connexion(profil, droits);
             return new Host.FenetrePrincipale(Host.Program.ChargerPlugins(plugins));
         }

@@ -35,14 +35,20 @@ namespace Tests
             return form.Champ<NewListeObjectif>("listeObjectif1");
         }
 
-        static ListViewItem Ligne(NewListeObjectif liste, DateTime jour)
+        static BListViewItem Ligne(NewListeObjectif liste, DateTime jour)
         {
-            return liste.Items.Cast<ListViewItem>().Single(i => Equals(((BListViewItem)i.Tag).Tag, jour));
+            return liste.Items.Single(i => Equals(i.Tag, jour));
+        }
+
+        // Le texte montré dans la cellule
+        static string Texte(Form form, NewListeObjectif liste, BListViewItem ligne, string colonne)
+        {
+            return ((ListView)liste).Items[liste.Items.IndexOf(ligne)].SubItems[form.Champ<BColumnHeader>(colonne).Index].Text;
         }
 
         static string Cellule(Form form, NewListeObjectif liste, DateTime jour, string colonne)
         {
-            return Ligne(liste, jour).SubItems[form.Champ<BColumnHeader>(colonne).Index].Text;
+            return Texte(form, liste, Ligne(liste, jour), colonne);
         }
 
         static string Montant(decimal d) { return d.ToString("N2"); }
@@ -82,8 +88,8 @@ namespace Tests
             Assert.Equal(Montant(500), Cellule(form, liste, jour, "bObjectifC"));
             Assert.Equal(Montant(80), Cellule(form, liste, jour, "bRealiserC"));
             var semaine = liste.Items[liste.Items.IndexOf(Ligne(liste, new DateTime(2025, 3, 9))) + 1];
-            Assert.Equal("Semaine 11", semaine.SubItems[0].Text);
-            Assert.Equal(Montant(700), semaine.SubItems[form.Champ<BColumnHeader>("bObjectif").Index].Text);
+            Assert.Equal("Semaine 11", Texte(form, liste, semaine, "bJour"));
+            Assert.Equal(Montant(700), Texte(form, liste, semaine, "bObjectif"));
 
             form.Champ<CheckBox>("vCheckMJ").Checked = false;
             Assert.Equal(31, liste.Items.Count);
@@ -166,7 +172,7 @@ namespace Tests
             var buffer = form.Champ<System.Collections.Generic.List<BColumnHeader>[]>("_Buffer");
             foreach (TrieRapide trie in Enum.GetValues(typeof(TrieRapide)))
             {
-                form.Champ<AvControl.AvComboBoxEnum>("vTrie").SelectedItem = trie;
+                form.Champ<VegaControl.AvComboBoxEnum>("vTrie").SelectedItem = trie;
                 Assert.Equal(Enumerable.Range(0, buffer[(int)trie].Count), buffer[(int)trie].Select(c => c.DisplayIndex));
             }
             form.Close();

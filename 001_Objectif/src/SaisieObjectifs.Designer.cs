@@ -33,7 +33,7 @@ namespace Objectif
 			this.avVendeur = new AvTextBox.AvVendeur();
 			this.vCheckTout = new VegaControl.VCheckBox();
 			this.vLabel3 = new VegaControl.VLabel();
-			this.vTrie = new AvControl.AvComboBoxEnum();
+			this.vTrie = new VegaControl.AvComboBoxEnum();
 			this.vCheckMJ = new VegaControl.VCheckBox();
 			this.vTSemaine = new VegaControl.VCheckBox();
 			this.vCheckRelatif = new VegaControl.VCheckBox();
@@ -349,8 +349,8 @@ namespace Objectif
 			// 
 			// vRetractGroup21
 			// 
-			this.vRetractGroup21.Controls.Add(this.vTabControl1);
-			this.vRetractGroup21.Text = "Outils";
+			this.vRetractGroup21.vPanelContainer.Controls.Add(this.vTabControl1);
+			this.vRetractGroup21.Title = "Outils";
 			this.vRetractGroup21.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.vRetractGroup21.CollapseSize = new System.Drawing.Size(1000, 24);
 			this.vRetractGroup21.ExpandSize = new System.Drawing.Size(1000, 160);
@@ -811,10 +811,12 @@ namespace Objectif
 			this.bVariationAnn_1C,
 			this.bVariationAAnn_1C,
 			this.bColumnHeader1});
-			this.listeObjectif1.Styles[2] = this.bSamedi;
-			this.listeObjectif1.Styles[3] = this.bStyle1;
-			this.listeObjectif1.Styles[4] = this.bSeparateur;
-			this.listeObjectif1.Styles[5] = this.bStyle2;
+			this.listeObjectif1.StyleCase.Add(this.bStyle1);
+			this.listeObjectif1.StyleCase.Add(this.bStyle2);
+			this.listeObjectif1.StyleCase.Add(this.bSamedi);
+			this.listeObjectif1.StyleCase.Add(this.bStyle1);
+			this.listeObjectif1.StyleCase.Add(this.bSeparateur);
+			this.listeObjectif1.StyleCase.Add(this.bStyle2);
 			this.listeObjectif1.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.listeObjectif1.Name = "listeObjectif1";
 			// 

@@ -49,7 +49,7 @@ namespace Objectif
 
 		private static decimal Montant(BListViewItem Ligne, BColumnHeader Colonne)
 		{
-			object[] donnee = Ligne.data[Colonne.Index].donnee;
+			object[] donnee = Ligne.data[Colonne.Index].donnee as object[];
 			return donnee == null ? 0 : Convert.ToDecimal(donnee[0]);
 		}
 

@@ -13,7 +13,6 @@ using LienSGBDM.UIs;
 using RepGestionSQL;
 using RepGestionSQL.SQLType;
 using LoadResources;
-using RepGestionSQL.SQLPred;
 
 namespace IMailer
 {

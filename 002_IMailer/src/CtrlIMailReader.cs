@@ -3,7 +3,6 @@ using DesignProgress;
 using piu_Systeme.IMail;
 using PlugIns;
 using RepGestionBase;
-using RepGestionSQL.MainDb.Entity;
 using LoadResources;
 using System;
 using System.Collections.Generic;
@@ -244,7 +243,7 @@ namespace IMailer
                     {
                         this.OnMsgLoaded(this, EventArgs.Empty);
                     }
-                    if (OnMsgModification != null && (bool)((object[])Source.ContextReturnDatas)[0])
+                    if (OnMsgModification != null && (bool)((object[])Source.ContextReturnData)[0])
                         OnMsgModification(this, loadingMail);
                 }
             };

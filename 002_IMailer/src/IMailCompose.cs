@@ -1,22 +1,12 @@
 using AvControl;
 using AvForm;
 using LienSGBDM;
-using LienSGBDM.Impressions;
-using LienSGBDM.SGBDM;
 using LoadResources;
 using piu_Systeme.IMail;
-using piu_Systeme.IMail.DBObjects;
-using RepClient.SQLServeur.Magasin.SQL;
-using RepClient.SQLServeur.Tresorerie.SQLserveur;
 using RepCommon;
 using RepGestionBase;
 using RepGestionBase.Utilitaire;
 using RepGestionBase.Utilitaire.IMessage;
-using RepGestionSQL.Utilitaire;
-using RepMetier.Fichier;
-using RepMetier.Parametre;
-using RepMetier.Resources.Ressource;
-using RepMetier.Resources.Ressource.IMail;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -24,7 +14,6 @@ using System.Data;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using TemplateRecord;
 using VegaControl;
 namespace IMailer
 {
@@ -110,13 +99,13 @@ namespace IMailer
 				}
 				if (_OriginalAnswerAll)
 				{
-					if (Replicateur.CurrentUser.Name.ToLower() != _nOriginalMsg.SenderName.ToLower())
+					if (SGBDM.Replicateur.CurrentUser.Name.ToLower() != _nOriginalMsg.SenderName.ToLower())
 					{
 						uMessageModele.AddRecipients(_nOriginalMsg.SenderName);
 					}
 					foreach (string destinataire in _nOriginalMsg.GetDestinataires())
 					{
-						if (destinataire.ToLower() != _nOriginalMsg.SenderName.ToLower() && Replicateur.CurrentUser.Name.ToLower() != destinataire.ToLower())
+						if (destinataire.ToLower() != _nOriginalMsg.SenderName.ToLower() && SGBDM.Replicateur.CurrentUser.Name.ToLower() != destinataire.ToLower())
 						{
 							uMessageModele.AddRecipients(destinataire);
 						}

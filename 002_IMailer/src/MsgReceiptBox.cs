@@ -18,7 +18,6 @@ using NetworkLayer.Comm;
 using LoadResources;
 using PlugIns;
 using RepMetier;
-using RepClient;
 using IOLicence;
 using DesignProgress;
 using norteRo.Metier.BaseSetup;

@@ -47,7 +47,7 @@ namespace Host
     {
         public FenetrePrincipale(IEnumerable<Plugin> Plugins)
         {
-            Text = "norteRo - " + SGBDM.Replicateur.CurrentUser.Nom;
+            Text = "norteRo - " + SGBDM.Replicateur.CurrentUser.Name;
             Width = 900;
             Height = 600;
             Menu = new MenuStrip();
@@ -82,6 +82,7 @@ namespace Host
             }
             var item = new ToolStripMenuItem(parties.Last()) { Tag = Entree, Enabled = Entree.ControlRights(SGBDM.Replicateur.CurrentRights) };
             item.Click += (s, e) => Entree.Launch();
+            Entree.CustomInfos += (s, e) => item.Text = parties.Last() + (string.IsNullOrEmpty(e.TextInfos) ? "" : " (" + e.TextInfos + ")");
             items.Add(item);
         }
     }

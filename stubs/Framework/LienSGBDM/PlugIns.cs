@@ -5,12 +5,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using IOLicence;
+using AvForm;
 using RepGestionBase;
 using TemplateObjet;
 
 namespace IOLicence
 {
-    public enum CSTRights { Aucun, rfSaisieVte, SaisieObjectif }
+    public enum CSTRights { Aucun, rfSaisieVte, SaisieObjectif, rfMessagerie }
     public enum TokenKind { Administrateur, Marchand }
 
     // Droits de l'utilisateur : les noms des CSTRights accordés, séparés par des virgules
@@ -43,6 +44,18 @@ namespace PlugIns
         public string Name { get { return GetName(); } }
         public int Priority { get { return GetPriority(); } }
         public PluginEntry[] PluginEntries { get { return _Entries ?? (_Entries = GetEntries()); } }
+
+        public class MsgActionEndCallbackArgs : EventArgs
+        {
+            public bool Success { get; set; }
+        }
+        public delegate void MsgActionEndCallback(MsgActionEndCallbackArgs Result);
+
+        // Action demandée par un message ; un plug-in qui n'en traite aucune répond par un échec
+        public virtual void MsgActionProcess(Form Owner, string[] Args, MsgActionEndCallback Callback)
+        {
+            Callback(new MsgActionEndCallbackArgs { Success = false });
+        }
     }
 
     public class PluginEntry
@@ -59,6 +72,19 @@ namespace PlugIns
         public bool ControlLicence(Licence Licence) { return Licence.ControlLicence(this); }
         public bool ControlRights(Rights Rights) { return Rights[Right]; }
         public virtual void Launch() { }
+
+        public class CustomInfosEventArgs : EventArgs
+        {
+            public string TextInfos { get; set; }
+        }
+
+        // Informations que l'entrée montre à côté de son nom (par exemple un nombre de messages)
+        public event EventHandler<CustomInfosEventArgs> CustomInfos;
+
+        public void PostCustomInfos(CustomInfosEventArgs Args)
+        {
+            CustomInfos?.Invoke(this, Args);
+        }
     }
 
     public class PluginManager : IEnumerable<Plugin>
@@ -70,6 +96,11 @@ namespace PlugIns
         {
             _Plugins.Add(Plugin);
             _Plugins.Sort((a, b) => a.Priority.CompareTo(b.Priority));
+        }
+
+        public Dictionary<string, Plugin> GetPluginsRefList()
+        {
+            return _Plugins.ToDictionary(p => p.Name);
         }
 
         public IEnumerator<Plugin> GetEnumerator() { return _Plugins.GetEnumerator(); }
@@ -88,7 +119,13 @@ namespace AvForm
             _Form = Form;
         }
         public override bool IsDirectLaunchable() { return true; }
-        public override void Launch() { ((Form)Activator.CreateInstance(_Form)).Show(); }
+        public override void Launch()
+        {
+            var form = (Form)Activator.CreateInstance(_Form);
+            if (form is VForm vform)
+                vform.PluginEntry = this;
+            form.Show();
+        }
     }
 
     // Séparateur dans le menu dont le chemin se termine par '|'
@@ -107,11 +144,25 @@ namespace DesignProgress
         public delegate void TraitmentCompleteEventHandler(Traitment Source, Exception Error, ref bool ExceptionHandled);
 
         public Traitment() { }
-        public Traitment(string Titre) { this.Titre = Titre; }
-        public string Titre { get; }
+        public Traitment(string Title) { this.Title = Title; }
+        public string Title { get; set; }
+        public object ContextData { get; set; }
+        public object ContextReturnData { get; set; }
 
         public event TraitmentEventHandler TraitmentProc;
         public event TraitmentCompleteEventHandler TraitmentComplete;
+
+        public Traitment OnDo(TraitmentEventHandler Proc)
+        {
+            TraitmentProc += Proc;
+            return this;
+        }
+
+        public Traitment OnEnd(TraitmentCompleteEventHandler Complete)
+        {
+            TraitmentComplete += Complete;
+            return this;
+        }
 
         public void BeginExecute(IWin32Window Owner)
         {

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Threading;
 using IOLicence;
 using RepCommon;
 using RepGestionBase;
@@ -14,7 +15,7 @@ namespace LienSGBDM
     public class CurrentUserInfo
     {
         public string No_Profil { get; internal set; }
-        public string Nom { get; internal set; }
+        public string Name { get; internal set; }
         public TokenKind ProfilToken { get; internal set; }
     }
 
@@ -27,6 +28,63 @@ namespace LienSGBDM
         public void Exec(string sql)
         {
             new ContexteMetier().SQLReader(sql);
+        }
+
+        public delegate bool NoticeHandler(NetworkLayer.Comm.VNWClient Client, string NoticeHead, string NoticeMsg);
+
+        readonly Dictionary<string, List<NoticeHandler>> _Interceptions = new Dictionary<string, List<NoticeHandler>>();
+        Npgsql.NpgsqlConnection _Ecoute;
+        SynchronizationContext _Fenetres;
+
+        // Les notices (NOTIFY de PostgreSQL) sont passées, dans le fil des fenêtres, aux fonctions qui les interceptent
+        public void InterceptNotice(string Notice, NoticeHandler Handler)
+        {
+            lock (_Interceptions)
+            {
+                if (!_Interceptions.TryGetValue(Notice, out var liste))
+                    _Interceptions[Notice] = liste = new List<NoticeHandler>();
+                liste.Add(Handler);
+                if (_Ecoute == null)
+                {
+                    _Fenetres = SynchronizationContext.Current ?? new System.Windows.Forms.WindowsFormsSynchronizationContext();
+                    _Ecoute = new Npgsql.NpgsqlConnection(ContexteMetier.ConnectionString);
+                    _Ecoute.Open();
+                    _Ecoute.Notification += (s, e) => Recevoir(e.Channel, e.Payload);
+                    var connexion = _Ecoute;
+                    new Thread(() => Ecouter(connexion)) { IsBackground = true }.Start();
+                }
+                using (var cmd = new Npgsql.NpgsqlCommand("LISTEN " + Notice.ToLower(), _Ecoute))
+                    cmd.ExecuteNonQuery();
+            }
+        }
+
+        public void StopInterceptNotice(string Notice, NoticeHandler Handler)
+        {
+            lock (_Interceptions)
+                if (_Interceptions.TryGetValue(Notice, out var liste))
+                    liste.Remove(Handler);
+        }
+
+        void Ecouter(Npgsql.NpgsqlConnection Connexion)
+        {
+            try
+            {
+                while (true)
+                    Connexion.Wait();
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine(ex.Message);
+            }
+        }
+
+        void Recevoir(string Canal, string Message)
+        {
+            List<NoticeHandler> handlers;
+            lock (_Interceptions)
+                handlers = _Interceptions.Where(i => i.Key.ToLower() == Canal).SelectMany(i => i.Value).ToList();
+            foreach (var h in handlers)
+                _Fenetres.Post(o => h(new NetworkLayer.Comm.VNWClient(), Canal.ToUpper(), Message), null);
         }
     }
 
@@ -41,9 +99,9 @@ namespace LienSGBDM
         public static void Connexion(string NomProfil, string Droits)
         {
             var ctx = new ContexteMetier();
-            var no = ctx.SQLReader($"SELECT no_profil FROM profil WHERE nom = '{NomProfil.Replace("'", "''")}'")
+            var no = ctx.SQLReader($"SELECT no_profil FROM profil WHERE utilisateur = '{NomProfil.Replace("'", "''")}'")
                 ?? throw new InvalidOperationException($"Profil inconnu : {NomProfil}");
-            Replicateur.CurrentUser = new CurrentUserInfo { No_Profil = no.ToString(), Nom = NomProfil };
+            Replicateur.CurrentUser = new CurrentUserInfo { No_Profil = no.ToString(), Name = NomProfil };
             Replicateur.CurrentRights = new Rights(Droits);
             Parametre.CurrentUser = new ParametreUtilisateur();
         }
@@ -68,7 +126,6 @@ namespace LienSGBDM
     public class Magasin
     {
         public string NoEntite { get; internal set; }
-        public string Nom { get; internal set; }
     }
 
     public class VirtualMagasins : Magasin
@@ -91,6 +148,12 @@ namespace LienSGBDM
     public class LocalComportement
     {
         public int JourDebutSemaine { get; } = 1;
+        public Theme Theme { get; } = new Theme();
+    }
+
+    public class Theme
+    {
+        public System.Drawing.Font ParamsFontLigne { get; } = System.Drawing.SystemFonts.DefaultFont;
     }
 
     public class ParametresUtilisateur
@@ -111,22 +174,22 @@ namespace LienSGBDM
             var ctx = new ContexteMetier();
             var virtuels = new Dictionary<long, VirtualMagasins>();
             var groupes = new Dictionary<long, MGCoherent>();
-            ctx.SQLReader("SELECT no_magasin, nom FROM magasin WHERE virtuel ORDER BY no_magasin", data =>
-                virtuels[data.DataReader.GetInt64(0)] = new VirtualMagasins { NoEntite = data.DataReader.GetInt64(0).ToString(), Nom = data.DataReader.GetString(1) });
-            ctx.SQLReader(@"SELECT m.no_magasin, m.nom, m.no_magasin_virtuel, m.no_groupe_coherent, v.no_vendeur FROM magasin m
+            ctx.SQLReader("SELECT no_magasin FROM magasin WHERE virtuel ORDER BY no_magasin", data =>
+                virtuels[data.DataReader.GetInt64(0)] = new VirtualMagasins { NoEntite = data.DataReader.GetInt64(0).ToString() });
+            ctx.SQLReader(@"SELECT m.no_magasin, m.no_magasin_virtuel, m.no_groupe_coherent, v.no_vendeur FROM magasin m
 LEFT JOIN vendeur v USING(no_magasin) WHERE NOT m.virtuel ORDER BY 1", data =>
             {
                 var r = data.DataReader;
-                var magasin = new Magasin { NoEntite = r.GetInt64(0).ToString(), Nom = r.GetString(1) };
-                if (!r.IsDBNull(2) && virtuels.TryGetValue(r.GetInt64(2), out var virtuel) && !virtuel.ListMagasins.Any(m => m.NoEntite == magasin.NoEntite))
+                var magasin = new Magasin { NoEntite = r.GetInt64(0).ToString() };
+                if (!r.IsDBNull(1) && virtuels.TryGetValue(r.GetInt64(1), out var virtuel) && !virtuel.ListMagasins.Any(m => m.NoEntite == magasin.NoEntite))
                     virtuel.ListMagasins.Add(magasin);
-                if (!r.IsDBNull(3))
+                if (!r.IsDBNull(2))
                 {
-                    if (!groupes.TryGetValue(r.GetInt64(3), out var groupe))
-                        groupes[r.GetInt64(3)] = groupe = new MGCoherent();
+                    if (!groupes.TryGetValue(r.GetInt64(2), out var groupe))
+                        groupes[r.GetInt64(2)] = groupe = new MGCoherent();
                     groupe.Entites.Add(magasin.NoEntite);
-                    if (!r.IsDBNull(4))
-                        groupe.Entites.Add(r.GetInt64(4).ToString());
+                    if (!r.IsDBNull(3))
+                        groupe.Entites.Add(r.GetInt64(3).ToString());
                 }
             });
             Params.VirtualMagasins.AddRange(virtuels.Values);
@@ -137,6 +200,18 @@ LEFT JOIN vendeur v USING(no_magasin) WHERE NOT m.virtuel ORDER BY 1", data =>
     public static class Parametre
     {
         public static ParametreUtilisateur CurrentUser { get; internal set; }
+        public static ParametresGeneraux Params { get; } = new ParametresGeneraux();
+    }
+
+    public class ParametresGeneraux
+    {
+        public ParametreSet Set { get; } = new ParametreSet();
+    }
+
+    public class ParametreSet
+    {
+        // Les filtres du profil
+        public Filters.UserFilterComponent FiltreSet() { return new Filters.UserFilterComponent(); }
     }
 
     public class ContexteFrontEnd : ContexteMetier
@@ -271,4 +346,10 @@ namespace Filters.Extractor
         internal DateFilter(DateFilterData Date) { this.Date = Date; }
         public DateFilterData Date { get; }
     }
+}
+
+namespace NetworkLayer.Comm
+{
+    // Le client réseau qui a reçu une notice
+    public class VNWClient { }
 }

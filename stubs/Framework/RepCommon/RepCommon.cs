@@ -20,6 +20,21 @@ namespace RepCommon
             return Liste.Any() ? string.Join(",", Liste) : "NULL";
         }
 
+        public static string AddSlash(string Texte)
+        {
+            return (Texte ?? "").Replace("'", "''");
+        }
+
+        public static System.Drawing.Image ImgFromBase64(string Base64, ref System.Drawing.SizeF Taille)
+        {
+            using (var flux = new System.IO.MemoryStream(Convert.FromBase64String(Base64)))
+            {
+                var image = System.Drawing.Image.FromStream(flux);
+                Taille = image.Size;
+                return new System.Drawing.Bitmap(image);
+            }
+        }
+
         public static string FormatSQLDate(DateTime Date)
         {
             return Date.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
@@ -30,15 +45,26 @@ namespace RepCommon
             return DateTime.Parse(Date, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
+}
 
-    public class ProgressStep
+namespace RepCommon
+{
+    // Description et catégorie des membres d'une énumération
+    public static class EnumDescription
     {
-        public ProgressStep(string Titre, string Description, bool Visible)
+        public static string ReturnDescription(object Valeur)
         {
-            this.Titre = Titre;
-            this.Description = Description;
+            return Attribut<System.ComponentModel.DescriptionAttribute>(Valeur)?.Description ?? Valeur.ToString();
         }
-        public string Titre { get; }
-        public string Description { get; }
+
+        public static string ReturnCategory(object Valeur)
+        {
+            return Attribut<System.ComponentModel.CategoryAttribute>(Valeur)?.Category ?? Valeur.ToString();
+        }
+
+        static T Attribut<T>(object Valeur) where T : Attribute
+        {
+            return (T)Attribute.GetCustomAttribute(Valeur.GetType().GetField(Valeur.ToString()), typeof(T));
+        }
     }
 }

@@ -114,6 +114,12 @@ namespace RepGestionBase
             _NiveauTransaction = 0;
         }
 
+        // Insère une ligne et rend sa clé
+        internal long Inserer(InstructionInsert Instruction)
+        {
+            return Instruction.Execute(Connexion, _Transaction).Value;
+        }
+
         public void SendToReplicateur(int Priorite, Instructions Instructions, RepCommon.Constantes.RepPriorities RepPriorities, RepCommon.Constantes.JobTypes JobTypes)
         {
             Instructions.Execute(Connexion, _Transaction);

@@ -7,6 +7,9 @@ namespace logger
 {
     public class ULog
     {
+        // Le journal de l'application
+        public static ULog AppLog { get; } = new ULog();
+
         public string Nom { get; private set; } = "";
         public List<string> Entrees { get; } = new List<string>();
 
@@ -15,9 +18,9 @@ namespace logger
             Entrees.Add($"[{Nom}] Info : {Message}");
         }
 
-        public void Error(Exception Ex)
+        public void Error(Exception Ex, string Message = null)
         {
-            Entrees.Add($"[{Nom}] Erreur : {Ex.Message}");
+            Entrees.Add($"[{Nom}] Erreur : {Message}{(Message == null ? "" : " : ")}{Ex.Message}");
         }
 
         internal IDisposable Use(string Nom)
@@ -66,17 +69,29 @@ namespace TemplateObjet
 {
     public class ProgressStats
     {
-        public List<RepCommon.ProgressStep> Steps { get; } = new List<RepCommon.ProgressStep>();
+        public List<ProgressStep> Steps { get; } = new List<ProgressStep>();
         public int CurrentStep { get; private set; }
         public int Maximum { get; private set; }
+        public int CurrentNbMade { get; set; }
 
         public void ClearSteps() { Steps.Clear(); }
-        public void AddStep(RepCommon.ProgressStep Step) { Steps.Add(Step); }
+        public void AddStep(ProgressStep Step) { Steps.Add(Step); }
         public void ChangeToStep(int Step, int Maximum)
         {
             CurrentStep = Step;
             this.Maximum = Maximum;
         }
+    }
+
+    public class ProgressStep
+    {
+        public ProgressStep(string Titre, string Description, bool Visible)
+        {
+            this.Titre = Titre;
+            this.Description = Description;
+        }
+        public string Titre { get; }
+        public string Description { get; }
     }
 
     public class CancelException : Exception

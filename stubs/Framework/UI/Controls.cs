@@ -1,6 +1,7 @@
 // Stand-ins for the maker's UI controls (VegaControl, AvForm, AvTextBox, AvControl, GraphStat, LienSGBDM.UIs):
 // each derives from the matching Windows Forms control, with the extra members that the project's code uses.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
@@ -9,9 +10,12 @@ using RepGestionBase;
 
 namespace VegaControl
 {
-    public class VLabel : Label { }
+    public enum PanelExStyle { Aucun, DoubleBuffered }
+    public enum TypeTriEnum { Aucun, Intelligent }
+
+    public class VLabel : Label { public bool ColorFix { get; set; } }
     public class VButton : Button { }
-    public class VPanel : Panel { }
+    public class VPanel : Panel { public PanelExStyle ExStyle { get; set; } }
     public class VGroupBox : GroupBox { }
     public class VRadioButton : RadioButton { }
     public class VCheckBox : CheckBox { }
@@ -19,8 +23,35 @@ namespace VegaControl
     public class VTabControl : TabControl { }
     public class VTabPage : TabPage { }
     public class VSplitContainer : SplitContainer { }
-    public class VTextBox : TextBox { }
-    public class VUserControl : UserControl { }
+    public class VToolStrip : ToolStrip { }
+    public class VToolStripButton : ToolStripButton { }
+    public class VPictureBox : PictureBox { public string ImageFromIconPack { get; set; } }
+    public class VContextMenu : ContextMenu
+    {
+        public Color ColorBar { get; set; }
+        public Image IconMenu { get; set; }
+    }
+
+    public class VMenuItem : MenuItem
+    {
+        public VMenuItem() { }
+        public VMenuItem(string Text, EventHandler Click) : base(Text, Click) { }
+        public Image Image { get; set; }
+        public string ImageFromIconPack { get; set; }
+        public bool ActiveChecked { get; set; }
+    }
+
+    public class VTextBox : TextBox
+    {
+        public bool ForceColor { get; set; }
+        public bool SupportTransparency { get; set; }
+        public string TextInterieur { get; set; }
+    }
+
+    public class VUserControl : UserControl
+    {
+        protected ToolTip vToolTip = new ToolTip();
+    }
 
     // Trait horizontal
     public class VSeparator : Label
@@ -33,15 +64,58 @@ namespace VegaControl
         }
     }
 
-    // Groupe repliable : un clic sur son titre le replie ou le déplie
-    public class VRetractGroup2 : GroupBox
+    // Bouton du titre d'un VRetractGroup2
+    public class VRetractGroupBouton : Component
     {
+        internal readonly Button Bouton = new Button { AutoSize = true, Dock = DockStyle.Right };
+        public VRetractGroupBouton()
+        {
+            Bouton.Click += (s, e) => PerformClick();
+        }
+        public string Text { get { return Bouton.Text; } set { Bouton.Text = value; } }
+        public bool Enabled { get { return Bouton.Enabled; } set { Bouton.Enabled = value; } }
+        public string ImageFromIconPack { get; set; }
+        public event EventHandler Click;
+        public void PerformClick() { Click?.Invoke(this, EventArgs.Empty); }
+    }
+
+    // Groupe repliable : un titre (un clic le replie ou le déplie), ses boutons, et son contenu
+    public class VRetractGroup2 : UserControl
+    {
+        readonly Panel _Titre = new Panel { Dock = DockStyle.Top, Height = 22 };
+        readonly Label _Libelle = new Label { Dock = DockStyle.Fill, Font = new Font(SystemFonts.DefaultFont, FontStyle.Bold) };
         bool _IsCollapsed;
+
+        public class Boutons : List<VRetractGroupBouton>
+        {
+            readonly VRetractGroup2 _Groupe;
+            internal Boutons(VRetractGroup2 Groupe) { _Groupe = Groupe; }
+            public new void AddRange(IEnumerable<VRetractGroupBouton> Liste)
+            {
+                foreach (var b in Liste)
+                {
+                    Add(b);
+                    _Groupe._Titre.Controls.Add(b.Bouton);
+                }
+            }
+        }
+
         public VRetractGroup2()
         {
-            Click += (s, e) => IsCollapsed = !IsCollapsed;
+            Buttons = new Boutons(this);
+            vPanelContainer.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            vPanelContainer.Bounds = new Rectangle(0, 22, 100, 78);
+            _Titre.Controls.Add(_Libelle);
+            Controls.Add(vPanelContainer);
+            Controls.Add(_Titre);
+            _Libelle.Click += (s, e) => IsCollapsed = !IsCollapsed;
         }
-        public Size CollapseSize { get; set; } = new Size(100, 20);
+
+        public Panel vPanelContainer { get; } = new Panel();
+        public Boutons Buttons { get; }
+        public bool NePasSauvegarder { get; set; }
+        public string Title { get { return _Libelle.Text; } set { _Libelle.Text = value; } }
+        public Size CollapseSize { get; set; } = new Size(100, 22);
         public Size ExpandSize { get; set; } = new Size(100, 100);
         public event EventHandler Collapsed;
         public event EventHandler Expanded;
@@ -57,18 +131,156 @@ namespace VegaControl
             }
         }
     }
+
+    // L'imprimante : un périphérique ; chaque document imprimé est écrit, en texte, dans son dossier
+    public static class Imprimante
+    {
+        public static string Dossier { get { return RepCommon.Reglages.Get("Imprimante", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "norteRo-imprimante")); } }
+
+        public static string Imprimer(string Titre, string Texte)
+        {
+            System.IO.Directory.CreateDirectory(Dossier);
+            var fichier = System.IO.Path.Combine(Dossier, DateTime.Now.ToString("yyyyMMdd-HHmmss-fff") + ".txt");
+            System.IO.File.WriteAllText(fichier, Titre + Environment.NewLine + Texte);
+            return fichier;
+        }
+    }
+
+    // Stand-in d'un moteur de rendu HTML : garde DocumentText, en montre le texte et les liens ;
+    // suivre un lien (Navigate) lève Navigating comme le contrôle réel
+    public class VWebBrowser : Panel
+    {
+        readonly TextBox _Texte = new TextBox { Multiline = true, ReadOnly = true, Dock = DockStyle.Fill, ScrollBars = ScrollBars.Vertical, BackColor = SystemColors.Window };
+        readonly FlowLayoutPanel _Liens = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
+        string _DocumentText = "";
+
+        public VWebBrowser()
+        {
+            Controls.Add(_Texte);
+            Controls.Add(_Liens);
+        }
+
+        public bool AllowNavigation { get; set; } = true;
+        public bool AllowWebBrowserDrop { get; set; }
+        public bool IsWebBrowserContextMenuEnabled { get; set; }
+        public bool WebBrowserShortcutsEnabled { get; set; }
+        public event WebBrowserNavigatingEventHandler Navigating;
+
+        public string DocumentText
+        {
+            get { return _DocumentText; }
+            set
+            {
+                _DocumentText = value ?? "";
+                Afficher();
+            }
+        }
+
+        // Le texte de la page, sans balises
+        public string Texte { get { return _Texte.Text; } }
+
+        void Afficher()
+        {
+            var html = System.Text.RegularExpressions.Regex.Replace(_DocumentText, @"<(style|script)[^>]*>.*?</\1>", "", System.Text.RegularExpressions.RegexOptions.Singleline | System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            html = System.Text.RegularExpressions.Regex.Replace(html, @"<\s*(br|/p|/div|/tr|/li|/h\d)\s*/?>", "\r\n", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            _Texte.Text = System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(html, "<[^>]*>", "")).Trim();
+            _Liens.Controls.Clear();
+            foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(_DocumentText, "<a[^>]*href=[\"']([^\"']*)[\"'][^>]*>(.*?)</a>", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline))
+            {
+                var lien = new LinkLabel { AutoSize = true, Text = System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(m.Groups[2].Value, "<[^>]*>", "")), Tag = System.Net.WebUtility.HtmlDecode(m.Groups[1].Value) };
+                lien.LinkClicked += (s, e) => Navigate((string)((LinkLabel)s).Tag);
+                _Liens.Controls.Add(lien);
+            }
+        }
+
+        public void Navigate(string Url)
+        {
+            var args = new WebBrowserNavigatingEventArgs(new Uri(new Uri("about:blank"), Url), "");
+            Navigating?.Invoke(this, args);
+        }
+
+        public void Refresh(WebBrowserRefreshOption Option) { Afficher(); }
+        public void Print() { Imprimante.Imprimer(FindForm()?.Text ?? "", Texte); }
+        public void ShowPrintDialog() { Print(); }
+    }
+
+    // Liste des descriptions d'une énumération ; SelectedItem rend la valeur
+    public class AvComboBoxEnum : ComboBox
+    {
+        class Element
+        {
+            public object Valeur;
+            public string Description;
+            public override string ToString() { return Description; }
+        }
+
+        string _Enumeration;
+        public AvComboBoxEnum()
+        {
+            DropDownStyle = ComboBoxStyle.DropDownList;
+            SelectedIndexChanged += (s, e) => DataChanged?.Invoke(this, EventArgs.Empty);
+        }
+        public event EventHandler DataChanged;
+        public TypeTriEnum SortMode { get; set; }
+        public Color BackColor_ligne1 { get; set; }
+        public Color BackColor_ligne2 { get; set; }
+        public Color ForeColor_ligne1 { get; set; }
+        public Color ForeColor_ligne2 { get; set; }
+
+        public string Enumeration
+        {
+            get { return _Enumeration; }
+            set
+            {
+                _Enumeration = value;
+                var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(value)).First(t => t != null);
+                Items.Clear();
+                foreach (var champ in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+                    Items.Add(new Element
+                    {
+                        Valeur = champ.GetValue(null),
+                        Description = champ.GetCustomAttributes(typeof(DescriptionAttribute), false).Cast<DescriptionAttribute>().FirstOrDefault()?.Description ?? champ.Name
+                    });
+            }
+        }
+
+        [Browsable(false)]
+        public new object SelectedItem
+        {
+            get { return (base.SelectedItem as Element)?.Valeur; }
+            set { base.SelectedItem = Items.Cast<Element>().FirstOrDefault(e => Equals(e.Valeur, value)); }
+        }
+    }
 }
 
 namespace VegaControl.Templates
 {
-    public class VButtonTemplate : Button { }
+    public enum VButtonTemplateType { Aucun, Validate, Cancel }
+
+    public class VButtonTemplate : Button
+    {
+        public VButtonTemplateType ButtonTemplate { get; set; }
+        public int IconSize { get; set; }
+        public string ImageFromIconPack { get; set; }
+        public bool MultiLineLabel { get; set; }
+    }
 }
 
 namespace AvForm
 {
     public class VForm : Form
     {
+        protected ToolTip vToolTip = new ToolTip();
         public bool AuthorizePlugin { get; set; } = true;
+        // L'entrée de plug-in qui a ouvert la fenêtre
+        public PlugIns.PluginEntry PluginEntry { get; set; }
+        public event EventHandler ApresParentReactive;
+
+        public void ShowOwned(Form Owner)
+        {
+            FormClosed += (s, e) => ApresParentReactive?.Invoke(this, EventArgs.Empty);
+            Show(Owner);
+        }
     }
 
     public class AvDate : DateTimePicker
@@ -165,49 +377,6 @@ namespace AvControl
 {
     public class AvMultiMag : CheckedListBox { }
     public class AvMultiVendeurs : CheckedListBox { }
-
-    // Liste des descriptions d'une énumération ; SelectedItem rend la valeur
-    public class AvComboBoxEnum : ComboBox
-    {
-        class Element
-        {
-            public object Valeur;
-            public string Description;
-            public override string ToString() { return Description; }
-        }
-
-        string _Enumeration;
-        public AvComboBoxEnum()
-        {
-            DropDownStyle = ComboBoxStyle.DropDownList;
-            SelectedIndexChanged += (s, e) => DataChanged?.Invoke(this, EventArgs.Empty);
-        }
-        public event EventHandler DataChanged;
-
-        public string Enumeration
-        {
-            get { return _Enumeration; }
-            set
-            {
-                _Enumeration = value;
-                var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(value)).First(t => t != null);
-                Items.Clear();
-                foreach (var champ in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
-                    Items.Add(new Element
-                    {
-                        Valeur = champ.GetValue(null),
-                        Description = champ.GetCustomAttributes(typeof(DescriptionAttribute), false).Cast<DescriptionAttribute>().FirstOrDefault()?.Description ?? champ.Name
-                    });
-            }
-        }
-
-        [Browsable(false)]
-        public new object SelectedItem
-        {
-            get { return (base.SelectedItem as Element)?.Valeur; }
-            set { base.SelectedItem = Items.Cast<Element>().FirstOrDefault(e => Equals(e.Valeur, value)); }
-        }
-    }
 }
 
 namespace GraphStat

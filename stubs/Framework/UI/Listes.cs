@@ -1,5 +1,6 @@
-// Stand-in for the maker's list controls (Listes, Browse): a BListView is a standard ListView in Details view whose
-// lines (BListViewItem) hold, per column, the data to show and a style; BrowseMem<T> fills one line per item.
+// Stand-in for the maker's list controls (Listes, Browse): a BListView shows its lines (BListViewItem, one
+// BListViewModule per column: the data to show and the index of its style in StyleCase) through a standard
+// ListView in Details view; BrowseMem<T> fills one line per item, Browse one line per row of its SQL query.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -17,10 +18,23 @@ namespace Listes
 
     public class BStyle : Component
     {
+        public BStyle() { }
+        public BStyle(BListView Liste) { }
         public Color ForeColor { get; set; } = Color.Black;
-        public Color BackColor { get; set; } = Color.White;
+        public Color BackColor { get; set; } = Color.Empty;
+        public Color CadreColor { get; set; }
+        public Color SelectBackColor { get; set; }
+        public Color SelectForeColor { get; set; }
         public Font Font { get; set; }
+        public Font SelectFont { get; set; }
+        public bool FixFont { get; set; }
+        public bool EcritureStyleDefaut { get; set; }
+        public string IconPackImg { get; set; }
+        public int IconSize { get; set; }
+        public ContentAlignment ImageAlign { get; set; }
     }
+
+    public enum ColumnCasing { DESTINATAIRE, ICONE, DATEHEURE }
 
     public class BColumnHeader : ColumnHeader
     {
@@ -29,84 +43,186 @@ namespace Listes
         public bool ColonneEdit { get; set; }
         public string Format { get; set; } = "N2";
         public int PosIndex { get { return _PosIndex < 0 ? Index : _PosIndex; } set { _PosIndex = value; } }
+        public new BListView ListView { get; set; }
+        public Font ColFont { get; set; }
+        public Color ColForeColor { get; set; }
+        public Font Font { get; set; }
+        public Color ForeColor { get; set; }
+        public Font SFont { get; set; }
+        public string IconPackImg { get; set; }
+        public Rectangle MargeColumn { get; set; }
 
-        internal string Texte(object[] Donnee)
+        internal virtual string Texte(object Donnee, BStyle Style)
         {
-            if (Donnee == null || Donnee.Length == 0)
+            var donnees = Donnee as object[] ?? new[] { Donnee };
+            if (donnees.Length == 0 || donnees[0] == null)
                 return "";
             if (procStyle != null)
-                return procStyle(null, null, Donnee);
-            var d = Donnee[0];
+                return procStyle(null, null, donnees);
+            var d = donnees[0];
             if (d is decimal || d is int || d is double)
-                return (Convert.ToDecimal(d).ToString(Format) + " " + (Donnee.Length > 1 ? Donnee[1] : "")).Trim();
+                return (Convert.ToDecimal(d).ToString(Format) + " " + (donnees.Length > 1 ? donnees[1] : "")).Trim();
             return Convert.ToString(d);
         }
     }
 
-    public class BListViewCell
+    public class BListViewModule
     {
-        public object[] donnee;
-        public int Apparence;
+        public BListViewModule() { }
+        public BListViewModule(object Donnee, int Apparence = -1)
+        {
+            donnee = Donnee;
+            this.Apparence = Apparence;
+        }
+        public object donnee;
+        public int Apparence = -1;
     }
 
     public class BListViewItem
     {
+        public BListViewItem() : this(0) { }
         public BListViewItem(int NbColonnes)
         {
-            data = Enumerable.Range(0, NbColonnes).Select(i => new BListViewCell()).ToArray();
+            data = Enumerable.Range(0, NbColonnes).Select(i => new BListViewModule()).ToArray();
         }
-        public BListViewCell[] data;
+        public BListViewItem(params BListViewModule[] Modules)
+        {
+            data = Modules;
+        }
+        public BListViewModule[] data;
         public object Tag;
+        internal object[] Supplements;
     }
 
     public class BListViewItemCollection : List<BListViewItem> { }
 
+    public class BStyleCollection : List<BStyle>
+    {
+        // Ajoute le style et rend son indice
+        public new int Add(BStyle Style)
+        {
+            base.Add(Style);
+            return Count - 1;
+        }
+    }
+
+    public class EventBrowseArgs : EventArgs
+    {
+        public EventBrowseArgs(BListViewItemCollection Items) { this.Items = Items; }
+        public BListViewItemCollection Items { get; }
+    }
+
+    public delegate void EventBrowse(object sender, EventBrowseArgs e);
+
     public class BListView : ListView
     {
+        public delegate void PSelectedIndexChanged(object sender, EventArgs e);
+
         TextBox _Editeur;
+        bool _Affichage;
 
         public BListView()
         {
             View = View.Details;
             FullRowSelect = true;
             GridLines = true;
+            HideSelection = false;
+            MultiSelect = false;
+            base.SelectedIndexChanged += (s, e) => { if (!_Affichage) SelectedIndexChanged?.Invoke(this, e); };
             DoubleClick += (s, e) => Editer();
         }
 
+        public new event PSelectedIndexChanged SelectedIndexChanged;
+
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public new BListViewItemCollection Items { get; } = new BListViewItemCollection();
         [Browsable(false)]
-        public Dictionary<int, BStyle> Styles { get; } = new Dictionary<int, BStyle>();
+        public BStyleCollection StyleCase { get; } = new BStyleCollection();
         [Browsable(false)]
         public List<IControlSaisie> ControlSaisies { get; } = new List<IControlSaisie>();
 
+        public Color BackColor_ligne1 { get; set; } = Color.White;
+        public Color BackColor_ligne2 { get; set; } = Color.WhiteSmoke;
+        public Color ForeColor_ligne1 { get; set; }
+        public Color ForeColor_ligne2 { get; set; }
+        public Color ColorDisable { get; set; }
+        public Color ColorFondTotal { get; set; }
+        public Color ColorGrille { get; set; }
+        public Color ColorPreSelectFond { get; set; }
+        public Color ColorSelectContour { get; set; }
+        public Color ColorSelectFond { get; set; }
+        public Color ColorTotal { get; set; }
+        public bool ColumnMove { get; set; }
+        public bool FenetrePop { get; set; }
+        public bool Metro { get; set; }
+        public int TailleHeader { get; set; }
+        public int Tailleligne { get; set; }
+        public int TailleSupHeader { get; set; }
+        public BColumnHeader TreeColumn { get; set; }
+        public bool HeaderVisible { get { return HeaderStyle != ColumnHeaderStyle.None; } set { HeaderStyle = value ? ColumnHeaderStyle.Clickable : ColumnHeaderStyle.None; } }
+
         public int GetMaxcolonne() { return Columns.Count; }
 
-        protected void Afficher(BListViewItemCollection Lignes)
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public int Selected
         {
-            BeginUpdate();
+            get { return base.SelectedIndices.Count > 0 ? base.SelectedIndices[0] : -1; }
+            set
+            {
+                base.SelectedIndices.Clear();
+                if (value >= 0 && value < base.Items.Count)
+                    base.Items[value].Selected = true;
+            }
+        }
+
+        public BListViewItem SelectedItem { get { return SelectValide() ? Items[Selected] : null; } }
+        public bool SelectValide() { return Selected >= 0 && Selected < Items.Count; }
+        public IEnumerable<BListViewItem> GetMultiSelect() { return base.SelectedIndices.Cast<int>().Select(i => Items[i]).ToList(); }
+
+        public new void EndUpdate()
+        {
+            Afficher();
+            base.EndUpdate();
+        }
+
+        // Montre les lignes du modèle, en gardant la sélection
+        protected void Afficher()
+        {
+            var selection = base.SelectedIndices.Cast<int>().ToList();
+            _Affichage = true;
             try
             {
-                Items.Clear();
-                foreach (var ligne in Lignes)
+                base.BeginUpdate();
+                base.Items.Clear();
+                for (int l = 0; l < Items.Count; l++)
                 {
-                    var item = new ListViewItem { Tag = ligne, UseItemStyleForSubItems = false };
+                    var ligne = Items[l];
+                    var item = new ListViewItem { Tag = ligne, UseItemStyleForSubItems = false, BackColor = l % 2 == 1 ? BackColor_ligne2 : BackColor_ligne1 };
                     for (int i = 0; i < Columns.Count; i++)
                     {
+                        var module = i < ligne.data.Length ? ligne.data[i] : new BListViewModule();
+                        var style = module.Apparence >= 0 && module.Apparence < StyleCase.Count ? StyleCase[module.Apparence] : null;
                         var sub = i == 0 ? item.SubItems[0] : item.SubItems.Add("");
-                        sub.Text = ((BColumnHeader)Columns[i]).Texte(ligne.data[i].donnee);
-                        if (Styles.TryGetValue(ligne.data[i].Apparence, out var style))
+                        sub.BackColor = item.BackColor;
+                        sub.Text = ((BColumnHeader)Columns[i]).Texte(module.donnee, style);
+                        if (style != null)
                         {
                             sub.ForeColor = style.ForeColor;
-                            sub.BackColor = style.BackColor;
+                            if (!style.BackColor.IsEmpty)
+                                sub.BackColor = style.BackColor;
                             if (style.Font != null)
                                 sub.Font = style.Font;
                         }
                     }
-                    Items.Add(item);
+                    base.Items.Add(item);
                 }
+                foreach (var i in selection.Where(i => i < base.Items.Count))
+                    base.Items[i].Selected = true;
             }
             finally
             {
-                EndUpdate();
+                base.EndUpdate();
+                _Affichage = false;
             }
         }
 
@@ -120,24 +236,20 @@ namespace Listes
 
         public void ForceAlternateBackColor()
         {
-            for (int i = 0; i < Items.Count; i++)
-                foreach (ListViewItem.ListViewSubItem sub in Items[i].SubItems)
-                    if (sub.BackColor == BackColor || sub.BackColor == Color.WhiteSmoke)
-                        sub.BackColor = i % 2 == 1 ? Color.WhiteSmoke : BackColor;
+            Afficher();
         }
 
         // Saisie dans la cellule sous la souris, pour une colonne modifiable
         void Editer()
         {
-            var point = PointToClient(Cursor.Position);
-            var hit = HitTest(point);
+            var hit = HitTest(PointToClient(Cursor.Position));
             if (hit.Item == null || hit.SubItem == null)
                 return;
             var colonne = (BColumnHeader)Columns[hit.Item.SubItems.IndexOf(hit.SubItem)];
             if (!colonne.ColonneEdit)
                 return;
             AnnuleSaisie();
-            var item = hit.Item;
+            var ligne = (BListViewItem)hit.Item.Tag;
             _Editeur = new TextBox { Bounds = hit.SubItem.Bounds, Text = hit.SubItem.Text };
             _Editeur.KeyDown += (s, e) =>
             {
@@ -145,7 +257,7 @@ namespace Listes
                 {
                     var texte = _Editeur.Text;
                     AnnuleSaisie();
-                    Saisir(item, colonne, texte);
+                    Saisir(ligne, colonne, texte);
                 }
                 else if (e.KeyCode == Keys.Escape)
                     AnnuleSaisie();
@@ -164,7 +276,7 @@ namespace Listes
         }
 
         // Valeur saisie dans une cellule : contrôlée puis passée à la ligne
-        public void Saisir(ListViewItem Item, BColumnHeader Colonne, string Texte)
+        public void Saisir(BListViewItem Ligne, BColumnHeader Colonne, string Texte)
         {
             if (!Colonne.ColonneEdit)
                 return;
@@ -172,7 +284,7 @@ namespace Listes
             foreach (var controle in ControlSaisies)
                 if (!controle.Controle(Texte, out valeur))
                     return;
-            Modifier((BListViewItem)Item.Tag, Colonne, valeur);
+            Modifier(Ligne, Colonne, valeur);
         }
 
         protected virtual void Modifier(BListViewItem Ligne, BColumnHeader Colonne, object Valeur) { }
@@ -193,14 +305,14 @@ namespace Listes
         {
             _Liste = Liste;
             Action?.Invoke(Liste);
-            var lignes = new BListViewItemCollection();
+            Items.Clear();
             foreach (var element in Liste)
             {
                 var ligne = new BListViewItem(GetMaxcolonne()) { Tag = element };
-                lignes.Add(ligne);
-                AppelLigneParLigneArbre?.Invoke(this, Liste, element, ligne, lignes);
+                Items.Add(ligne);
+                AppelLigneParLigneArbre?.Invoke(this, Liste, element, ligne, Items);
             }
-            Afficher(lignes);
+            Afficher();
         }
 
         public override void OrderList()
@@ -218,6 +330,55 @@ namespace Listes
         }
 
         protected virtual void Modifier(T Element, BColumnHeader Colonne, object Valeur) { }
+    }
+}
+
+namespace Listes.DragDroppers
+{
+    // Glisser des lignes d'une liste sur une ligne d'une autre
+    public class ListDragDropper2 : Component
+    {
+        public class ListDragDropDoneEventArgs : EventArgs
+        {
+            public IEnumerable<BListViewItem> DroppedItems { get; internal set; }
+            public BListViewItem DroppedOnItem { get; internal set; }
+        }
+        public delegate void ListDragDropDoneEventHandler(ListDragDropper2 SourceMsg, ListDragDropDoneEventArgs Args);
+
+        BListView _ListFrom, _ListTo;
+        public event ListDragDropDoneEventHandler ListDragDropDone;
+
+        public BListView ListFrom
+        {
+            get { return _ListFrom; }
+            set
+            {
+                _ListFrom = value;
+                value.ItemDrag += (s, e) => value.DoDragDrop(value.GetMultiSelect(), DragDropEffects.Move);
+            }
+        }
+
+        public BListView ListTo
+        {
+            get { return _ListTo; }
+            set
+            {
+                _ListTo = value;
+                value.AllowDrop = true;
+                value.DragOver += (s, e) => e.Effect = DragDropEffects.Move;
+                value.DragDrop += (s, e) =>
+                {
+                    var item = value.GetItemAt(value.PointToClient(new Point(e.X, e.Y)).X, value.PointToClient(new Point(e.X, e.Y)).Y);
+                    if (item != null)
+                        Deposer((IEnumerable<BListViewItem>)e.Data.GetData(typeof(List<BListViewItem>)), (BListViewItem)item.Tag);
+                };
+            }
+        }
+
+        public void Deposer(IEnumerable<BListViewItem> Lignes, BListViewItem Sur)
+        {
+            ListDragDropDone?.Invoke(this, new ListDragDropDoneEventArgs { DroppedItems = Lignes, DroppedOnItem = Sur });
+        }
     }
 }
 

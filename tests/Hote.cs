@@ -14,13 +14,29 @@ namespace Tests
     // L'hôte connecté comme un nouveau profil, avec ses droits ; les fenêtres s'ouvrent par son menu
     static class Hote
     {
-        public static Host.FenetrePrincipale Demarrer(string droits, string plugins)
+        public static string NouveauProfil()
         {
-            var ctx = new ContexteMetier();
             string profil = "p" + Base.Unique();
-            ctx.SQLReader($"INSERT INTO profil (utilisateur) VALUES ('{profil}')");
-            SGBDM.Connexion(profil, droits);
+            new ContexteMetier().SQLReader($"INSERT INTO profil (utilisateur) VALUES ('{profil}')");
+            return profil;
+        }
+
+        public static Host.FenetrePrincipale Demarrer(string droits, string plugins, string profil = null)
+        {
+            SGBDM.Connexion(profil ?? NouveauProfil(), droits);
             return new Host.FenetrePrincipale(Host.Program.ChargerPlugins(plugins));
+        }
+
+        // Laisse les fenêtres traiter leurs messages jusqu'à ce que la condition soit vraie
+        public static bool Attendre(Func<bool> condition, int millisecondes = 5000)
+        {
+            var fin = DateTime.Now.AddMilliseconds(millisecondes);
+            while (!condition() && DateTime.Now < fin)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return condition();
         }
 
         public static ToolStripMenuItem Entree(this Host.FenetrePrincipale hote, params string[] chemin)
@@ -53,6 +69,8 @@ namespace Tests
             }
             throw new MissingFieldException(nom);
         }
+
+        public static Form Derniere() { return Application.OpenForms.Cast<Form>().Last(); }
 
         public static void Appeler(this object o, string methode, params object[] args)
         {

@@ -92,8 +92,10 @@ namespace PlugIns
         readonly List<Plugin> _Plugins = new List<Plugin>();
         public static PluginManager DefaultManager { get; } = new PluginManager();
 
+        // Un plug-in de même nom remplace le précédent
         public void Add(Plugin Plugin)
         {
+            _Plugins.RemoveAll(p => p.Name == Plugin.Name);
             _Plugins.Add(Plugin);
             _Plugins.Sort((a, b) => a.Priority.CompareTo(b.Priority));
         }
@@ -176,7 +178,14 @@ namespace DesignProgress
                 erreur = ex;
             }
             bool traitee = false;
-            TraitmentComplete?.Invoke(this, erreur, ref traitee);
+            try
+            {
+                TraitmentComplete?.Invoke(this, erreur, ref traitee);
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine(ex);
+            }
             if (erreur != null && !traitee)
                 Console.Error.WriteLine(erreur);
         }

@@ -33,6 +33,7 @@ namespace LienSGBDM
         public delegate bool NoticeHandler(NetworkLayer.Comm.VNWClient Client, string NoticeHead, string NoticeMsg);
 
         readonly Dictionary<string, List<NoticeHandler>> _Interceptions = new Dictionary<string, List<NoticeHandler>>();
+        readonly HashSet<string> _Canaux = new HashSet<string>();
         Npgsql.NpgsqlConnection _Ecoute;
         SynchronizationContext _Fenetres;
 
@@ -44,17 +45,19 @@ namespace LienSGBDM
                 if (!_Interceptions.TryGetValue(Notice, out var liste))
                     _Interceptions[Notice] = liste = new List<NoticeHandler>();
                 liste.Add(Handler);
-                if (_Ecoute == null)
-                {
-                    _Fenetres = SynchronizationContext.Current ?? new System.Windows.Forms.WindowsFormsSynchronizationContext();
-                    _Ecoute = new Npgsql.NpgsqlConnection(ContexteMetier.ConnectionString);
-                    _Ecoute.Open();
-                    _Ecoute.Notification += (s, e) => Recevoir(e.Channel, e.Payload);
-                    var connexion = _Ecoute;
-                    new Thread(() => Ecouter(connexion)) { IsBackground = true }.Start();
-                }
-                using (var cmd = new Npgsql.NpgsqlCommand("LISTEN " + Notice.ToLower(), _Ecoute))
-                    cmd.ExecuteNonQuery();
+                _Fenetres = SynchronizationContext.Current ?? _Fenetres ?? new System.Windows.Forms.WindowsFormsSynchronizationContext();
+                if (!_Canaux.Add(Notice.ToLower()))
+                    return;
+                // Une connexion qui écoute chaque notice interceptée
+                _Ecoute?.Close();
+                _Ecoute = new Npgsql.NpgsqlConnection(ContexteMetier.ConnectionString);
+                _Ecoute.Open();
+                _Ecoute.Notification += (s, e) => Recevoir(e.Channel, e.Payload);
+                foreach (var canal in _Canaux)
+                    using (var cmd = new Npgsql.NpgsqlCommand("LISTEN " + canal, _Ecoute))
+                        cmd.ExecuteNonQuery();
+                var connexion = _Ecoute;
+                new Thread(() => Ecouter(connexion)) { IsBackground = true }.Start();
             }
         }
 
@@ -72,9 +75,9 @@ namespace LienSGBDM
                 while (true)
                     Connexion.Wait();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                Console.Error.WriteLine(ex.Message);
+                // connexion fermée : une autre l'a remplacée
             }
         }
 

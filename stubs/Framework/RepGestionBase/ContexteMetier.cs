@@ -46,22 +46,27 @@ namespace RepGestionBase
             return Logs.Use(Nom);
         }
 
-        internal NpgsqlConnection Connexion
-        {
-            get
-            {
-                if (_Connexion == null)
-                {
-                    _Connexion = new NpgsqlConnection(ConnectionString);
-                    _Connexion.Open();
-                }
-                return _Connexion;
-            }
-        }
-
+        // Hors transaction, chaque commande prend sa connexion (du pool) et la rend quand elle est libérée
         internal NpgsqlCommand Command(string sql)
         {
-            return new NpgsqlCommand(sql, Connexion, _Transaction);
+            if (_Transaction != null)
+                return new NpgsqlCommand(sql, _Connexion, _Transaction);
+            var connexion = new NpgsqlConnection(ConnectionString);
+            connexion.Open();
+            var cmd = new NpgsqlCommand(sql, connexion);
+            cmd.Disposed += (s, e) => connexion.Dispose();
+            return cmd;
+        }
+
+        T Executer<T>(Func<NpgsqlConnection, NpgsqlTransaction, T> Action)
+        {
+            if (_Transaction != null)
+                return Action(_Connexion, _Transaction);
+            using (var connexion = new NpgsqlConnection(ConnectionString))
+            {
+                connexion.Open();
+                return Action(connexion, null);
+            }
         }
 
         public object SQLReader(string sql)
@@ -94,7 +99,11 @@ namespace RepGestionBase
         public void Transaction(bool Active)
         {
             if (Active && _NiveauTransaction++ == 0)
-                _Transaction = Connexion.BeginTransaction();
+            {
+                _Connexion = new NpgsqlConnection(ConnectionString);
+                _Connexion.Open();
+                _Transaction = _Connexion.BeginTransaction();
+            }
         }
 
         public void Commit()
@@ -102,7 +111,7 @@ namespace RepGestionBase
             if (_NiveauTransaction > 0 && --_NiveauTransaction == 0)
             {
                 _Transaction.Commit();
-                _Transaction = null;
+                Fermer();
             }
         }
 
@@ -110,19 +119,26 @@ namespace RepGestionBase
         {
             if (_Transaction != null)
                 _Transaction.Rollback();
+            Fermer();
+        }
+
+        void Fermer()
+        {
             _Transaction = null;
             _NiveauTransaction = 0;
+            _Connexion?.Dispose();
+            _Connexion = null;
         }
 
         // Insère une ligne et rend sa clé
         internal long Inserer(InstructionInsert Instruction)
         {
-            return Instruction.Execute(Connexion, _Transaction).Value;
+            return Executer((c, t) => Instruction.Execute(c, t).Value);
         }
 
         public void SendToReplicateur(int Priorite, Instructions Instructions, RepCommon.Constantes.RepPriorities RepPriorities, RepCommon.Constantes.JobTypes JobTypes)
         {
-            Instructions.Execute(Connexion, _Transaction);
+            Executer((c, t) => { Instructions.Execute(c, t); return 0; });
         }
     }
 }

@@ -17,7 +17,8 @@ namespace Browse
 {
     public delegate void PAppelTraitement(Traitment Source, ProgressStats Stats, ref BListViewItem IndexDeSelection, BListViewItemCollection Items);
 
-    // Colonne d'une liste SQL : ChampSQL est une expression, ou plusieurs séparées par des virgules
+    // Colonne d'une liste SQL : ChampSQL est une expression (sa valeur est la donnée de la cellule),
+    // ou plusieurs séparées par des virgules (la donnée est alors le tableau de leurs valeurs)
     public class BrowseColumnHeader : BColumnHeader
     {
         public bool AutoGt { get; set; }
@@ -49,7 +50,7 @@ namespace Browse
 
         internal override string Texte(object Donnee, BStyle Style)
         {
-            var donnees = (object[])Donnee;
+            var donnees = Donnee as object[] ?? new[] { Donnee };
             switch (FormatChamp)
             {
                 case ColumnCasing.ICONE:
@@ -105,7 +106,7 @@ namespace Browse
                 {
                     int i = 0;
                     object Lire() { var v = reader.GetValue(i++); return v is DBNull ? null : v; }
-                    var ligne = new BListViewItem(colonnes.Select(c => new BListViewModule(c.Select(e => Lire()).ToArray())).ToArray());
+                    var ligne = new BListViewItem(colonnes.Select(c => new BListViewModule(c.Count == 1 ? Lire() : c.Select(e => Lire()).ToArray())).ToArray());
                     ligne.Tag = Lire();
                     ligne.Supplements = supplements.Select(s => Lire()).ToArray();
                     Items.Add(ligne);

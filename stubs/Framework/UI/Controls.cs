@@ -222,6 +222,8 @@ namespace VegaControl
         }
         public event EventHandler DataChanged;
         public TypeTriEnum SortMode { get; set; }
+        // Le dessin des éléments reste celui du ComboBox
+        public new DrawMode DrawMode { get; set; }
         public Color BackColor_ligne1 { get; set; }
         public Color BackColor_ligne2 { get; set; }
         public Color ForeColor_ligne1 { get; set; }

@@ -128,7 +128,7 @@ namespace Listes
             GridLines = true;
             HideSelection = false;
             MultiSelect = false;
-            base.SelectedIndexChanged += (s, e) => { if (!_Affichage) SelectedIndexChanged?.Invoke(this, e); };
+            base.SelectedIndexChanged += (s, e) => { if (!_Affichage && SelectValide()) SelectedIndexChanged?.Invoke(this, e); };
             DoubleClick += (s, e) => Editer();
         }
 

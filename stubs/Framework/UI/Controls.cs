@@ -13,7 +13,16 @@ namespace VegaControl
     public enum PanelExStyle { Aucun, DoubleBuffered }
     public enum TypeTriEnum { Aucun, Intelligent }
 
-    public class VLabel : Label { public bool ColorFix { get; set; } }
+    public class VLabel : Label
+    {
+        public bool ColorFix { get; set; }
+
+        // Mono ne dessine pas une ligne de texte plus haute que l'étiquette : elle garde au moins la hauteur de sa police
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            base.SetBoundsCore(x, y, width, Math.Max(height, Font.Height + 1), specified);
+        }
+    }
     public class VButton : Button { }
     public class VPanel : Panel { public PanelExStyle ExStyle { get; set; } }
     public class VGroupBox : GroupBox { }
@@ -104,7 +113,8 @@ namespace VegaControl
         {
             Buttons = new Boutons(this);
             vPanelContainer.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            vPanelContainer.Bounds = new Rectangle(0, 22, 100, 78);
+            // la taille du contenu à la conception : les ancrages de ses contrôles s'y rapportent
+            vPanelContainer.Bounds = new Rectangle(18, 22, 778, 54);
             _Titre.Controls.Add(_Libelle);
             Controls.Add(vPanelContainer);
             Controls.Add(_Titre);
@@ -182,7 +192,9 @@ namespace VegaControl
         void Afficher()
         {
             var html = System.Text.RegularExpressions.Regex.Replace(_DocumentText, @"<(style|script)[^>]*>.*?</\1>", "", System.Text.RegularExpressions.RegexOptions.Singleline | System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-            html = System.Text.RegularExpressions.Regex.Replace(html, @"<\s*(br|/p|/div|/tr|/li|/h\d)\s*/?>", "\r\n", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            html = System.Text.RegularExpressions.Regex.Replace(html, @"\s+", " ");
+            html = System.Text.RegularExpressions.Regex.Replace(html, @"\s*<\s*(br|/p|/div|/tr|/li|/h\d)\s*/?>\s*", "\r\n", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            html = System.Text.RegularExpressions.Regex.Replace(html, @"(\r\n){2,}", "\r\n");
             _Texte.Text = System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(html, "<[^>]*>", "")).Trim();
             _Liens.Controls.Clear();
             foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(_DocumentText, "<a[^>]*href=[\"']([^\"']*)[\"'][^>]*>(.*?)</a>", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline))

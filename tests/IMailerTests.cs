@@ -82,6 +82,13 @@ namespace Tests
             message.Send(ctx);
         }
 
+        // "sujet dossier|..." des copies du profil
+        string Dossiers(string profil)
+        {
+            return Convert.ToString(_Ctx.SQLReader($@"SELECT string_agg(subject || ' ' || directory, '|' ORDER BY subject) FROM imessage JOIN imessageprofil USING(no_imessage)
+JOIN profil USING(no_profil) WHERE utilisateur = '{profil}'"));
+        }
+
         static string Fichier(string nom, int taille)
         {
             var chemin = Path.Combine(Path.GetTempPath(), Base.Unique() + "-" + nom);
@@ -236,8 +243,7 @@ WHERE no_imessage = (SELECT no_imessage FROM imessage WHERE fromname = '{moi}')"
             boite.Dossier("Archives");
             Assert.Equal(new[] { "B", "A" }, boite.Sujets());
             boite.Form.Champ<Listes.DragDroppers.ListDragDropper2>("listDragDropper").Deposer(boite.Messages.Items.Take(1).ToList(), boite.Dossiers.Items.Single(i => (string)i.data[1].donnee == "INBOX"));
-            Assert.Equal("A Archives|B INBOX|C TRASH", _Ctx.SQLReader($@"SELECT string_agg(subject || ' ' || directory, '|' ORDER BY subject) FROM imessage JOIN imessageprofil USING(no_imessage)
-JOIN profil USING(no_profil) WHERE utilisateur = '{moi}'"));
+            Assert.Equal("A Archives|B INBOX|C TRASH", Dossiers(moi));
             boite.Fermer();
         }
 
@@ -248,8 +254,6 @@ JOIN profil USING(no_profil) WHERE utilisateur = '{moi}'"));
             foreach (var sujet in new[] { "A", "B", "C" })
                 Message(autre, moi, sujet);
             var boite = new Boite(moi);
-            string Dossiers() => Convert.ToString(_Ctx.SQLReader($@"SELECT string_agg(subject || ' ' || directory, '|' ORDER BY subject) FROM imessage JOIN imessageprofil USING(no_imessage)
-JOIN profil USING(no_profil) WHERE utilisateur = '{moi}'"));
             var supprimer = boite.Form.Champ<ToolStripButton>("toolStripButtonDelete");
 
             boite.Dossier("INBOX");
@@ -257,18 +261,18 @@ JOIN profil USING(no_profil) WHERE utilisateur = '{moi}'"));
             supprimer.PerformClick();
             boite.Messages.Selected = 0;
             supprimer.PerformClick();
-            Assert.Equal("A INBOX|B TRASH|C TRASH", Dossiers());
+            Assert.Equal("A INBOX|B TRASH|C TRASH", Dossiers(moi));
 
             boite.Dossier("TRASH");
             Assert.Equal("Restaurer", supprimer.Text);
             boite.Choisir("B");
             supprimer.PerformClick();
-            Assert.Equal("A INBOX|B INBOX|C TRASH", Dossiers());
+            Assert.Equal("A INBOX|B INBOX|C TRASH", Dossiers(moi));
 
             boite.Dossier("TRASH");
             boite.Choisir("C");
             boite.Form.Appeler("browseListMsg_KeyDown", null, new KeyEventArgs(Keys.Delete));
-            Assert.Equal("A INBOX|B INBOX", Dossiers());
+            Assert.Equal("A INBOX|B INBOX", Dossiers(moi));
             Assert.Equal(3L, _Ctx.SQLReader($"SELECT count(*) FROM imessage WHERE fromname = '{autre}'"));
 
             boite.Dossier("INBOX");
@@ -287,7 +291,7 @@ JOIN profil USING(no_profil) WHERE utilisateur = '{moi}'"));
             confirmation.Start();
             boite.Form.Champ<ToolStripButton>("toolStripButtonEmptyTrash").PerformClick();
             confirmation.Stop();
-            Assert.Equal("A INBOX", Dossiers());
+            Assert.Equal("A INBOX", Dossiers(moi));
             boite.Fermer();
         }
 

@@ -48,7 +48,6 @@ namespace RepGestionBase
             this.Entrees = new List<string>(Entrees);
         }
         public List<string> Entrees { get; }
-        public override string ToString() { return string.Join(Environment.NewLine, Entrees); }
     }
 
     // Progression d'un traitement

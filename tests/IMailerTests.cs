@@ -339,6 +339,25 @@ WHERE no_imessage = (SELECT no_imessage FROM imessage WHERE fromname = '{moi}')"
             dialogue.Start();
             listPJ.Appeler("menuItemSaveAs_Click", null, EventArgs.Empty);
             Assert.Equal(File.ReadAllBytes(f2), File.ReadAllBytes(copie));
+
+            var dossier = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "pj-" + Base.Unique())).FullName;
+            foreach (ListViewItem item in pjs.Items)
+                item.Selected = true;
+            dialogue = new Timer { Interval = 300 };
+            dialogue.Tick += (s, e) =>
+            {
+                var arbre = Application.OpenForms.Cast<Form>().SelectMany(Controles).FirstOrDefault(c => c.GetType().Name == "FolderBrowserTreeView");
+                if (arbre == null)
+                    return;
+                dialogue.Stop();
+                arbre.GetType().GetProperty("SelectedPath").SetValue(arbre, dossier);
+                Controles(arbre.FindForm()).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            };
+            dialogue.Start();
+            listPJ.Appeler("menuItemSaveAs_Click", null, EventArgs.Empty);
+            foreach (var f in new[] { f1, f2 })
+                Assert.Equal(File.ReadAllBytes(f), File.ReadAllBytes(Path.Combine(dossier, Path.GetFileName(f))));
+            Directory.Delete(dossier, true);
             boite.Fermer();
         }
 

@@ -131,8 +131,7 @@ namespace RepGestionSQL
     public class SQLSelectQuery
     {
         readonly List<string> _Champs = new List<string>();
-        public SQLSelectQuery(TableType Table) { this.Table = Table; }
-        public TableType Table { get; }
+        public SQLSelectQuery(TableType Table) { }
         public string FromClause { get; set; }
         public void AddSelectField(string Champ) { _Champs.Add(Champ); }
         public List<string> GetSelectFieldsCopy() { return new List<string>(_Champs); }

@@ -68,7 +68,7 @@ namespace Tests
         [Fact]
         public void ApplicationDePrix_Valorise_Clone_Les_Valides_Cloture_Et_Purge()
         {
-            long profil = Base.Unique(), modele = Base.Unique(), autre = Base.Unique();
+            long profil = Base.Unique(), modele = Base.Unique();
             var ctx = Base.Contexte(profil);
             long article = ctx.Inserer($"INSERT INTO article (no_critmod, no_dispotaille, ordre) VALUES ({modele}, 3, 1) RETURNING no_article");
             long valide = Mouvement(ctx, 1, modele, article, out long ligValide);

@@ -117,6 +117,9 @@ CREATE TABLE profil (
     no_magasin bigint
 );
 
+-- Le profil sous lequel l'hôte se connecte (stubs/Host/App.config, réglage Profil)
+INSERT INTO profil (utilisateur) VALUES ('admin');
+
 CREATE SEQUENCE entite_seq;
 
 CREATE TABLE groupe_coherent (

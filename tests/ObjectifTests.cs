@@ -139,6 +139,66 @@ namespace Tests
             form.Close();
         }
 
+        // Un magasin et son vendeur sans aucune ligne : ce qui est tapé va dans la table du type de la fenêtre
+        [Fact]
+        public void Entites_Sans_Objectif_Prennent_La_Saisie()
+        {
+            long groupe = _Ctx.Inserer("INSERT INTO groupe_coherent (nom) VALUES ('test') RETURNING no_groupe_coherent");
+            long magasin = _Ctx.Inserer($"INSERT INTO magasin (nom, no_groupe_coherent) VALUES ('M', {groupe}) RETURNING no_magasin");
+            long vendeur = _Ctx.Inserer($"INSERT INTO vendeur (nom, no_magasin) VALUES ('V', {magasin}) RETURNING no_vendeur");
+            var hote = Hote.Demarrer(Droits, "Objectif.dll");
+            foreach (var (fenetre, champ, entite, table) in new[] { ("Objectifs magasin", "avMagasin", magasin, "objectif"), ("Objectifs vendeur", "avVendeur", vendeur, "objectifs_vendeur") })
+            {
+                var form = hote.Ouvrir("Ventes", "Saisie des objectifs", fenetre);
+                var liste = Afficher(form, champ, entite, new DateTime(2025, 10, 1));
+                liste.Saisir(Ligne(liste, new DateTime(2025, 10, 6)), form.Champ<BColumnHeader>("bObjectif"), "3100");
+                liste.Saisir(Ligne(liste, new DateTime(2025, 10, 7)), form.Champ<BColumnHeader>("bObjectif"), "3200");
+                form.Champ<Button>("vOk").PerformClick();
+                Assert.Equal("2 6300", _Ctx.SQLReader($"SELECT count(*) || ' ' || sum(ca_prev) FROM {table} WHERE {champ.Replace("av", "no_").ToLower()} = {entite}"));
+
+                form = hote.Ouvrir("Ventes", "Saisie des objectifs", fenetre);
+                liste = Afficher(form, champ, entite, new DateTime(2025, 10, 1));
+                Assert.Equal(Montant(3200), Cellule(form, liste, new DateTime(2025, 10, 7), "bObjectif"));
+                form.Close();
+            }
+            Assert.Equal(0L, _Ctx.SQLReader($"SELECT count(*) FROM objectif WHERE no_magasin = {vendeur}"));
+        }
+
+        // L'ouverture choisit le premier magasin ayant des objectifs : ici le seul, dont le total a des centimes
+        [Fact]
+        public void Objectif_Avec_Centimes_Rouvert_Sur_Son_Magasin()
+        {
+            _Ctx.SQLReader("DELETE FROM objectif");
+            long magasin = NouveauMagasin(new DateTime(2025, 11, 1), 0);
+            var hote = Hote.Demarrer(Droits, "Objectif.dll");
+            var form = hote.Ouvrir(Magasin);
+            var liste = Afficher(form, "avMagasin", magasin, new DateTime(2025, 11, 3));
+            liste.Saisir(Ligne(liste, new DateTime(2025, 11, 3)), form.Champ<BColumnHeader>("bObjectif"), "1234.5");
+            form.Champ<Button>("vOk").PerformClick();
+
+            form = hote.Ouvrir(Magasin);
+            Assert.Equal(magasin.ToString(), form.Champ<AvTextBox.AvMagasin>("avMagasin").ContenuText);
+            Assert.Equal(Montant(1234.5m), Cellule(form, form.Champ<NewListeObjectif>("listeObjectif1"), new DateTime(2025, 11, 3), "bObjectif"));
+            form.Close();
+        }
+
+        // Un magasin hors des groupes de l'utilisateur, choisi avec une saisie en cours sur un autre
+        [Fact]
+        public void Magasin_Non_Charge_Garde_Ses_Objectifs()
+        {
+            long magasin = NouveauMagasin(new DateTime(2025, 12, 1), 100);
+            long horsGroupe = _Ctx.Inserer("INSERT INTO magasin (nom) VALUES ('H') RETURNING no_magasin");
+            _Ctx.SQLReader($"INSERT INTO objectif (no_magasin, date_vte, ca_prev) VALUES ({horsGroupe}, '2025-12-02', 999), ({horsGroupe}, '2025-12-03', 888)");
+            var form = Hote.Demarrer(Droits, "Objectif.dll").Ouvrir(Magasin);
+            var liste = Afficher(form, "avMagasin", magasin, new DateTime(2025, 12, 2));
+            liste.Saisir(Ligne(liste, new DateTime(2025, 12, 2)), form.Champ<BColumnHeader>("bObjectif"), "150");
+            Afficher(form, "avMagasin", horsGroupe, new DateTime(2025, 12, 2));
+
+            Assert.Equal(3150m, _Ctx.SQLReader($"SELECT sum(ca_prev) FROM objectif WHERE no_magasin = {magasin}"));
+            Assert.Equal("2 1887", _Ctx.SQLReader($"SELECT count(*) || ' ' || sum(ca_prev) FROM objectif WHERE no_magasin = {horsGroupe}"));
+            form.Close();
+        }
+
         [Fact]
         public void Boutons_Mois_Dans_Les_Bornes_Du_Filtre()
         {

@@ -31,15 +31,21 @@ namespace Objectif
             }
         }
 
+        // Le jour d'une entité ; une entité sans objectif n'a un groupe qu'à sa première saisie
         public ManageObjectifsDetail this[ string noEntite, DateTime date ]
         {
-            get { return Group( noEntite )[ date ]; }
+            get { return ( this[ noEntite ] ?? new ManageObjectifsGroup( this, noEntite ) )[ date ]; }
         }
 
-        // nomObjectif : le type des objectifs lus (Magasin ou Vendeur)
+        // typeObjectif : celui de la fenêtre, Magasin ou Vendeur
+        public ManageObjectifs( TypesObjectif typeObjectif )
+        {
+            _TypeObjectif = typeObjectif;
+        }
+
+        // nomObjectif : le type des objectifs lus (Magasin ou Vendeur), celui de la fenêtre
         public void AddObjectif( string noEntite, DateTime jour, decimal objectifToDo, decimal objectifDone, bool ecriturePossible, string nomObjectif )
         {
-            _TypeObjectif = (TypesObjectif)Enum.Parse( typeof( TypesObjectif ), nomObjectif );
             Group( noEntite ).AddObjectif( jour, objectifToDo, objectifDone, ecriturePossible );
         }
 
@@ -50,7 +56,7 @@ namespace Objectif
             return group == null ? DateTime.MinValue : group.DerniereDate;
         }
 
-        // Réécrit les objectifs de chaque entité, dans une transaction
+        // Réécrit les objectifs de chaque entité modifiée, dans une transaction
         public void ExecuteSaveRequest( ConnectionParameters connectionParameters )
         {
             DesignProgress.Traitment traitment = new DesignProgress.Traitment();
@@ -58,7 +64,7 @@ namespace Objectif
             contexte.Transaction( true );
             try
             {
-                foreach( ManageObjectifsGroup group in this )
+                foreach( ManageObjectifsGroup group in this.Where( g => g.Modifie ) )
                 {
                     contexte.SQLReader( "delete from Objectifs where NoEntite = '" + group.NoEntite.Replace( "'", "''" ) + "'" );
                     Instructions instructions = new Instructions();
@@ -110,7 +116,7 @@ namespace Objectif
             return group;
         }
 
-        private TypesObjectif _TypeObjectif = TypesObjectif.Magasin;
+        private readonly TypesObjectif _TypeObjectif;
         private readonly Dictionary<string, ManageObjectifsGroup> _Groups = new Dictionary<string, ManageObjectifsGroup>();
     }
 }

@@ -66,11 +66,14 @@ namespace Objectif
 			vTabObjectif.Text = LoadPack.Translate("Objectifs") + " " + avDate.Date.ToString("MMMM yyyy");
 		}
 
-		// L'entité choisie devient celle de la liste ; avMagasin la garde pour la sauvegarde
+		// L'entité choisie devient celle de la liste et de la boîte du type de la fenêtre
 		private void ChangeEntite(string choix)
 		{
 			_NoEntite = choix;
-			avMagasin.ContenuText = choix;
+			if (IsVendeur())
+				avVendeur.ContenuText = choix;
+			else
+				avMagasin.ContenuText = choix;
 			if (_CurrentObjectifs != null)
 				listeObjectif1.Objectif = ManageObjectifs.CalcultaeObjectifGrp(vCheckTout.Checked ? "tous" : _NoEntite, _CurrentObjectifs, _AN1Objectifs);
 		}
@@ -78,7 +81,13 @@ namespace Objectif
 		// Le filtre de la source "Objectifs" : les objectifs du type de la fenêtre
 		private void _Invalidate(Design.Filter filtre)
 		{
-			filtre.Add("DescriptionObjectif", IsVendeur() ? "Vendeur" : "Magasin");
+			filtre.Add("DescriptionObjectif", TypeObjectif.ToString());
+		}
+
+		// Le type des objectifs de la fenêtre
+		private ManageObjectifs.TypesObjectif TypeObjectif
+		{
+			get { return IsVendeur() ? ManageObjectifs.TypesObjectif.Vendeur : ManageObjectifs.TypesObjectif.Magasin; }
 		}
 		#endregion
 	}

@@ -569,8 +569,8 @@ namespace Objectif
             dp.TraitmentProc += (sender, e) =>
             {
                 // Remplir tout les manageobjectifs !
-                _CurrentObjectifs = new ManageObjectifs();
-                _AN1Objectifs = new ManageObjectifs();
+                _CurrentObjectifs = new ManageObjectifs(TypeObjectif);
+                _AN1Objectifs = new ManageObjectifs(TypeObjectif);
                 DesignProgress.Traitment p = sender as DesignProgress.Traitment;
 
                 Dictionary<string, string> virts = new Dictionary<string, string>();
@@ -649,7 +649,7 @@ namespace Objectif
                             vSamedi.Value = 0;
                             vDimanche.Value = 0;
 
-                            _NoEntite = _CurrentObjectifs.ObjectiveKeys.First(i => _CurrentObjectifs[i] != null && _CurrentObjectifs[i].Objectiver != null && int.Parse(_CurrentObjectifs[i].Objectiver[DateTime.MaxValue].ObjectifToDo.ToString()) != 0);
+                            _NoEntite = _CurrentObjectifs.ObjectiveKeys.First(i => _CurrentObjectifs[i] != null && _CurrentObjectifs[i].Objectiver != null && decimal.Parse(_CurrentObjectifs[i].Objectiver[DateTime.MaxValue].ObjectifToDo.ToString()) != 0);
                         }
                         else
                         {
@@ -698,7 +698,6 @@ namespace Objectif
                             {
                                 if (_CurrentObjectifs != null && _CurrentObjectifs.NeedSave)
                                 {
-                                    SGBDM.Replicateur.Exec("delete from Objectifs where " +avMagasin.GetWhere("NoEntite"));
                                     _CurrentObjectifs.ExecuteSaveRequest(connectionParameters);
                                 }
                             }
@@ -715,7 +714,6 @@ namespace Objectif
                                 // Sauvegarde pour l'année précédente
                                 if (_AN1Objectifs != null && _AN1Objectifs.NeedSave)
                                 {
-                                    SGBDM.Replicateur.Exec("delete from Objectifs where " +avMagasin.GetWhere("NoEntite"));
                                     _AN1Objectifs.ExecuteSaveRequest(connectionParameters);
                                 }
                             }

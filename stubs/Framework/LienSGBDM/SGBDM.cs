@@ -25,11 +25,6 @@ namespace LienSGBDM
         public Rights CurrentRights { get; internal set; } = new Rights("");
         public Licence CurrentLicence { get; } = new Licence();
 
-        public void Exec(string sql)
-        {
-            new ContexteMetier().SQLReader(sql);
-        }
-
         public delegate bool NoticeHandler(NetworkLayer.Comm.VNWClient Client, string NoticeHead, string NoticeMsg);
 
         readonly Dictionary<string, List<NoticeHandler>> _Interceptions = new Dictionary<string, List<NoticeHandler>>();

@@ -350,11 +350,6 @@ namespace AvTextBox
             }
         }
 
-        public string GetWhere(string Colonne)
-        {
-            return $"{Colonne} = '{Text.Replace("'", "''")}'";
-        }
-
         void Valider()
         {
             if (Text == _Valide)

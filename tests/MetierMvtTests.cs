@@ -77,6 +77,26 @@ WHERE e.libelle = '{libelle}' AND NOT m.emission ORDER BY 1, 3, 4", data =>
             Assert.Equal(0L, ctx.SQLReader($"SELECT count(*) FROM entmvt WHERE libelle = '{libelle}'"));
         }
 
+        // La commande de la seconde ligne est pour le magasin 41, que ses lignes ne nomment pas
+        [Fact]
+        public void ImportationTransfert_Magasin_Refuse_Annule_Les_Mouvements_Commences()
+        {
+            var ctx = Base.Contexte();
+            long modele = Modele(ctx, 1);
+            string libelle = "Refus " + Base.Unique(), tagCde = "CDE" + Base.Unique();
+            ctx.SQLReader($"INSERT INTO entcde (no_magasin, tag) VALUES (41, '{tagCde}')");
+            var lignes = new Dictionary<string, LigneTra> { ["a"] = Ligne("T1", 1, 2, modele, 3), ["b"] = Ligne("T2", 1, 3, modele, 1) };
+            lignes["b"].TagCde = tagCde;
+
+            MetierMvt.ImportationTransfert(ctx, lignes, new Dictionary<string, MetierMvt>(), libelle, 1);
+
+            string ouvertes = "SELECT count(*) FROM pg_stat_activity WHERE state = 'idle in transaction' AND query LIKE '%mvt%'";
+            for (int i = 0; i < 30 && !Equals(ctx.SQLReader(ouvertes), 0L); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Equal(0L, ctx.SQLReader(ouvertes));
+            Assert.Equal(0L, ctx.SQLReader($"SELECT count(*) FROM entmvt WHERE libelle = '{libelle}'"));
+        }
+
         [Fact]
         public void ImportationTransfertAJourCommande_Et_Erreurs()
         {
@@ -91,7 +111,7 @@ WHERE e.libelle = '{libelle}' AND NOT m.emission ORDER BY 1, 3, 4", data =>
                 true, true, new DateTime(2026, 5, 1), erreurs);
 
             Assert.Equal($"9 T1 {modele}:1=2, 9 T1 {modele}:2=3", Lire(ctx, libelle));
-            Assert.Equal($"{(int)TypeUniversalMvt.PrepaVteCdeTra} true 2026-05-01", ctx.SQLReader($"SELECT flag_type || ' ' || reliquat || ' ' || date_validite::date FROM entmvt JOIN cdemvt USING(no_entmvt) WHERE no_entcde = {cde}"));
+            Assert.Equal($"{(int)TypeUniversalMvt.PrepaVteCdeTra} true 2026-05-01 2026-03-02 5", ctx.SQLReader($"SELECT flag_type || ' ' || reliquat || ' ' || date_validite::date || ' ' || date_valeur::date || ' ' || no_collection FROM entmvt JOIN cdemvt USING(no_entmvt) WHERE no_entcde = {cde}"));
             Assert.Same(lignes["b"], Assert.Single(erreurs).Value.Ligne);
         }
 
@@ -112,6 +132,10 @@ WHERE e.libelle = '{libelle}' AND NOT m.emission ORDER BY 1, 3, 4", data =>
             Assert.Equal($"2 T1 {modele}:1=7, 2 T1 {modele}:2=4", Lire(ctx, libelle + " maj"));
             Assert.Equal("false 1", ctx.SQLReader($"SELECT reliquat || ' ' || coef_pa FROM entmvt WHERE no_entmvt = {tra}"));
             Assert.Single(erreurs);
+
+            Assert.Throws<InvalidOperationException>(() => MetierMvt.ImportationTransfertAJourTransfert(ctx, new Dictionary<string, LigneTra> { ["a"] = Ligne("T1", 1, 2, modele, 7) },
+                new Dictionary<string, MetierMvt>(), libelle + " inconnu", new List<long> { Base.Unique() }, false, null, erreurs));
+            Assert.Equal(0L, ctx.SQLReader($"SELECT count(*) FROM entmvt WHERE libelle = '{libelle} inconnu'"));
         }
     }
 }

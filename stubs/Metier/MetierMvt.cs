@@ -110,6 +110,8 @@ namespace norteRo.Metier.Mouvement
         {
             var metier = new MetierMvt();
             metier.Load(ContexteMetier, new ChampWhere("entmvt", $"entmvt.no_entmvt = {No_Entmvt}", "", ""));
+            if (metier._Entmvt.Key == null)
+                throw new InvalidOperationException($"Mouvement {No_Entmvt} inconnu");
             return metier;
         }
 
@@ -275,6 +277,10 @@ namespace norteRo.Metier.Mouvement
 
             foreach (var e in erreurs)
                 ULog.Error(new Exception(e));
+            // Une erreur annule les mouvements déjà commencés : rien ne reste à moitié fait
+            if (erreurs.Count > 0)
+                foreach (var metier in DicMetierMvt.Values)
+                    metier.RollBack();
             return erreurs.Count > 0;
         }
 
@@ -335,6 +341,12 @@ namespace norteRo.Metier.Mouvement
                         DicModeleErreur[CalculCleUniciteCritereImport(line)] = erreur;
                         (ulog ?? ContexteMetier.Logs).Info(erreur.Message);
                         continue;
+                    }
+                    // Le mouvement fait d'une commande prend la date et la collection de ses lignes
+                    if (Commande)
+                    {
+                        metier.SetMvtEntDateValeur(line.DateTra);
+                        metier.SetMvtEntNoCollection((long)line.No_Collection);
                     }
                     metier.AddEnteteTransfert((long)line.No_MagasinE, (long)line.No_MagasinR, out var MvtMagasinEmi, out var MvtMagasinRece);
                     metier.SetMvtMagasinsTag(MvtMagasinEmi, line.TagTra);

@@ -247,6 +247,60 @@ WHERE no_imessage = (SELECT no_imessage FROM imessage WHERE fromname = '{moi}')"
             boite.Fermer();
         }
 
+        // Deux messages choisis, glissés à la souris (xdotool) sur Annonces
+        [Fact]
+        public void Glisser_Deux_Messages_Sur_Un_Dossier()
+        {
+            string moi = Hote.NouveauProfil(), autre = Hote.NouveauProfil();
+            Message(autre, moi, "A");
+            Message(autre, moi, "B");
+            var boite = new Boite(moi);
+            boite.Dossier("INBOX");
+            boite.Form.BringToFront();
+            var messages = (ListView)boite.Messages;
+            foreach (ListViewItem item in messages.Items)
+                item.Selected = true;
+            Application.DoEvents();
+
+            System.Drawing.Point Centre(ListView liste, int ligne)
+            {
+                var r = liste.Items[ligne].Bounds;
+                return liste.PointToScreen(new System.Drawing.Point(r.X + 20, r.Y + r.Height / 2));
+            }
+            var de = Centre(messages, 0);
+            var vers = Centre(boite.Dossiers, boite.Dossiers.Items.FindIndex(i => (string)i.data[1].donnee == "ANNOUNCE"));
+            var souris = System.Diagnostics.Process.Start("xdotool", $"mousemove {de.X} {de.Y} mousedown 1 sleep 0.3 mousemove {de.X} {de.Y + 30} sleep 0.3 mousemove {vers.X + 10} {vers.Y} sleep 0.3 mousemove {vers.X} {vers.Y} sleep 0.3 mouseup 1");
+            Assert.True(Hote.Attendre(() => souris.HasExited && Dossiers(moi) == "A ANNOUNCE|B ANNOUNCE", 10000), Dossiers(moi));
+            boite.Fermer();
+        }
+
+        // La réponse à tous d'un membre au message d'une liste de diffusion atteint l'expéditeur et les autres membres
+        [Fact]
+        public void Repondre_A_Tous_Au_Message_D_Une_Liste()
+        {
+            string moi = Hote.NouveauProfil(), p1 = Hote.NouveauProfil(), p2 = Hote.NouveauProfil(), autre = Hote.NouveauProfil(), p3 = Hote.NouveauProfil();
+            // p1 est aussi membre d'une autre liste "Equipe", celle d'un profil qui n'est pas destinataire
+            foreach (var (proprietaire, membres) in new[] { (autre, $"'{p1}', '{p3}'"), (moi, $"'{p1}', '{p2}'") })
+            {
+                long liste = _Ctx.Inserer($"INSERT INTO groupe_profil (nom, type, no_profil) SELECT 'Equipe', 'LISTE', no_profil FROM profil WHERE utilisateur = '{proprietaire}' RETURNING no_groupe_profil");
+                _Ctx.SQLReader($"INSERT INTO groupe_profil_composition (no_groupe_profil, no_profil) SELECT {liste}, no_profil FROM profil WHERE utilisateur IN ({membres})");
+            }
+            Message(moi, "Equipe", "Planning");
+            var boite = new Boite(p1);
+            boite.Dossier("INBOX");
+            boite.Choisir("Planning");
+
+            boite.Lecteur.Champ<VRetractGroupBouton>("vRetractGroupBoutonReplyAll").PerformClick();
+            Application.DoEvents();
+            var compose = (IMailCompose)Hote.Derniere();
+            Assert.True(Hote.Attendre(() => compose.Champ<VTextBox>("vTextBoxSujet").Text != ""));
+            Envoyer(compose);
+            Assert.Equal("Planning SENT|Re : Planning INBOX", Dossiers(moi));
+            Assert.Equal("Planning INBOX|Re : Planning INBOX", Dossiers(p2));
+            Assert.Equal("", Dossiers(p3));
+            boite.Fermer();
+        }
+
         [Fact]
         public void Corbeille_Supprimer_Restaurer_Effacer_Et_Vider()
         {
@@ -371,12 +425,14 @@ WHERE no_imessage = (SELECT no_imessage FROM imessage WHERE fromname = '{moi}')"
         {
             string moi = Hote.NouveauProfil(), autre = Hote.NouveauProfil();
             var boite = new Boite(moi);
+            boite.Dossier("INBOX");
             var entree = boite.Hote.Entree(Messagerie);
             Assert.Equal("Messagerie interne", entree.Text.Replace("&", ""));
 
             Message(autre, moi, "Urgent");
             Assert.True(Hote.Attendre(() => boite.Libelle("INBOX") == "Boîte de réception (1)"));
             Assert.Equal("Messagerie interne (1)", entree.Text.Replace("&", ""));
+            Assert.True(Hote.Attendre(() => boite.Sujets().SequenceEqual(new[] { "Urgent" })));
             boite.Fermer();
         }
 

@@ -447,7 +447,7 @@ namespace IMailer
                 tr.TraitmentComplete += delegate(Traitment Source, Exception Error, ref bool ExceptionHandled)
                 {
                     //on va adapté le nombre de message à ce qui est?
-                    bool test = false;
+                    bool test = _NbMsgPerBox.Count != nbMsgPerBox.Count;
                     foreach (var item in _NbMsgPerBox)
                     {
                         Tuple<int, int> valt;

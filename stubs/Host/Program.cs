@@ -18,6 +18,9 @@ namespace Host
         static void Main()
         {
             Application.EnableVisualStyles();
+            // Comme Windows Forms par défaut : l'exception d'un événement d'une fenêtre est montrée, l'hôte continue
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+            Application.ThreadException += (s, e) => MessageBox.Show(e.Exception.Message, "norteRo");
             try
             {
                 SGBDM.Connexion(Reglages.Get("Profil"), Reglages.Get("Droits"));

@@ -93,15 +93,23 @@ namespace RepGestionBase.Utilitaire.IMessage
         public void AddRecipients(string Recipients) { _Recipients.AddRange(Noms(Recipients)); }
         public void AddAttachment(UMessageAttachment Attachment) { _Attachments.Add(Attachment); }
 
-        // Les profils d'un nom : le profil de ce nom, sinon les membres de la liste de diffusion de l'expéditeur qui le porte
-        static List<long> Profils(ContexteMetier ctx, string Nom, long Expediteur)
+        static object Profil(ContexteMetier ctx, string Nom)
         {
-            string nom = Nom.Replace("'", "''");
-            var profil = ctx.SQLReader($"SELECT no_profil FROM profil WHERE lower(utilisateur) = lower('{nom}')");
+            return ctx.SQLReader($"SELECT no_profil FROM profil WHERE lower(utilisateur) = lower('{Nom.Replace("'", "''")}')");
+        }
+
+        // Les profils d'un nom : le profil de ce nom, sinon les membres de la liste de diffusion qui le porte, celle de
+        // l'expéditeur ou, pour répondre à un message de la liste, celle d'un autre destinataire dont il est membre
+        static List<long> Profils(ContexteMetier ctx, string Nom, long Expediteur, List<long> Personnes)
+        {
+            var profil = Profil(ctx, Nom);
             if (profil != null)
                 return new List<long> { (long)profil };
-            var membres = ctx.SqlQueryListInt64($@"SELECT c.no_profil FROM groupe_profil g JOIN groupe_profil_composition c USING(no_groupe_profil)
-WHERE g.type = 'LISTE' AND g.no_profil = {Expediteur} AND lower(g.nom) = lower('{nom}') AND c.actif");
+            var membres = ctx.SqlQueryListInt64($@"SELECT no_profil FROM groupe_profil_composition WHERE actif AND no_groupe_profil = (
+SELECT g.no_groupe_profil FROM groupe_profil g WHERE g.type = 'LISTE' AND lower(g.nom) = lower('{Nom.Replace("'", "''")}') AND (g.no_profil = {Expediteur}
+OR g.no_profil IN ({string.Join(", ", Personnes.DefaultIfEmpty(Expediteur))}) AND EXISTS (SELECT 1 FROM groupe_profil_composition c
+WHERE c.no_groupe_profil = g.no_groupe_profil AND c.no_profil = {Expediteur} AND c.actif))
+ORDER BY g.no_profil = {Expediteur} DESC LIMIT 1)");
             if (membres.Count == 0)
                 throw new InvalidOperationException("Destinataire inconnu : " + Nom);
             return membres;
@@ -110,7 +118,8 @@ WHERE g.type = 'LISTE' AND g.no_profil = {Expediteur} AND lower(g.nom) = lower('
         public void Send(ContexteMetier ctx)
         {
             long expediteur = ctx.UserParams.No_Profil;
-            var destinataires = _Recipients.SelectMany(n => Profils(ctx, n, expediteur)).Distinct().ToList();
+            var personnes = _Recipients.Select(n => Profil(ctx, n)).OfType<long>().ToList();
+            var destinataires = _Recipients.SelectMany(n => Profils(ctx, n, expediteur, personnes)).Distinct().ToList();
             if (destinataires.Count == 0)
                 throw new InvalidOperationException("Aucun destinataire");
 

@@ -171,14 +171,12 @@ namespace LienSGBDM.UIs
             HTMLOut.AppendLine(".hl { background-color: yellow; }");
         }
 
-        // Le texte, avec les mots cherchés marqués
+        // Le texte, avec les mots cherchés marqués, tous en une passe sur le texte (les plus longs d'abord)
         protected string HighLight(Dictionary<string, bool> SearchedWords, string Texte)
         {
-            var html = System.Net.WebUtility.HtmlEncode(Texte ?? "");
-            foreach (var mot in SearchedWords.Keys)
-                html = System.Text.RegularExpressions.Regex.Replace(html, System.Text.RegularExpressions.Regex.Escape(System.Net.WebUtility.HtmlEncode(mot)),
-                    m => "<span class=\"hl\">" + m.Value + "</span>", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-            return html;
+            var mots = "(" + string.Join("|", SearchedWords.Keys.OrderByDescending(m => m.Length).Select(System.Text.RegularExpressions.Regex.Escape)) + ")";
+            var morceaux = System.Text.RegularExpressions.Regex.Split(Texte ?? "", mots, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            return string.Concat(morceaux.Select((m, i) => i % 2 == 1 ? "<span class=\"hl\">" + System.Net.WebUtility.HtmlEncode(m) + "</span>" : System.Net.WebUtility.HtmlEncode(m)));
         }
 
         void Rechercher()

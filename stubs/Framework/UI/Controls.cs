@@ -205,10 +205,12 @@ namespace VegaControl
             }
         }
 
+        // Mono ne lit pas un mailto: qui nomme son destinataire : il passe sous sa forme ?to=
         public void Navigate(string Url)
         {
-            var args = new WebBrowserNavigatingEventArgs(new Uri(new Uri("about:blank"), Url), "");
-            Navigating?.Invoke(this, args);
+            if (!Uri.TryCreate(new Uri("about:blank"), Url, out var uri) && Url.StartsWith("mailto:", StringComparison.OrdinalIgnoreCase))
+                uri = new Uri("mailto:?to=" + Uri.EscapeDataString(Url.Substring(7).Trim()));
+            Navigating?.Invoke(this, new WebBrowserNavigatingEventArgs(uri, ""));
         }
 
         public void Refresh(WebBrowserRefreshOption Option) { Afficher(); }

@@ -128,7 +128,14 @@ namespace Listes
             GridLines = true;
             HideSelection = false;
             MultiSelect = false;
-            base.SelectedIndexChanged += (s, e) => { if (!_Affichage && SelectValide()) SelectedIndexChanged?.Invoke(this, e); };
+            base.SelectedIndexChanged += (s, e) =>
+            {
+                if (_Affichage || !SelectValide())
+                    return;
+                SelectedIndexChanged?.Invoke(this, e);
+                // La ligne choisie est redessinée avec le style que la fenêtre vient de lui donner
+                Styler(base.Items[Selected]);
+            };
             DoubleClick += (s, e) => Editer();
         }
 
@@ -197,24 +204,14 @@ namespace Listes
                 for (int l = 0; l < Items.Count; l++)
                 {
                     var ligne = Items[l];
-                    var item = new ListViewItem { Tag = ligne, UseItemStyleForSubItems = false, BackColor = l % 2 == 1 ? BackColor_ligne2 : BackColor_ligne1 };
+                    var item = new ListViewItem { Tag = ligne, UseItemStyleForSubItems = false };
                     for (int i = 0; i < Columns.Count; i++)
                     {
-                        var module = i < ligne.data.Length ? ligne.data[i] : new BListViewModule();
-                        var style = module.Apparence >= 0 && module.Apparence < StyleCase.Count ? StyleCase[module.Apparence] : null;
                         var sub = i == 0 ? item.SubItems[0] : item.SubItems.Add("");
-                        sub.BackColor = item.BackColor;
-                        sub.Text = ((BColumnHeader)Columns[i]).Texte(module.donnee, style);
-                        if (style != null)
-                        {
-                            sub.ForeColor = style.ForeColor;
-                            if (!style.BackColor.IsEmpty)
-                                sub.BackColor = style.BackColor;
-                            if (style.Font != null)
-                                sub.Font = style.Font;
-                        }
+                        sub.Text = ((BColumnHeader)Columns[i]).Texte(Module(ligne, i).donnee, Style(Module(ligne, i)));
                     }
                     base.Items.Add(item);
+                    Styler(item);
                 }
                 foreach (var i in selection.Where(i => i < base.Items.Count))
                     base.Items[i].Selected = true;
@@ -224,6 +221,31 @@ namespace Listes
                 base.EndUpdate();
                 _Affichage = false;
             }
+        }
+
+        static BListViewModule Module(BListViewItem Ligne, int Colonne)
+        {
+            return Colonne < Ligne.data.Length ? Ligne.data[Colonne] : new BListViewModule();
+        }
+
+        BStyle Style(BListViewModule Module)
+        {
+            return Module.Apparence >= 0 && Module.Apparence < StyleCase.Count ? StyleCase[Module.Apparence] : null;
+        }
+
+        // Les couleurs et la police de chaque cellule, prises dans le style de son module ; Mono dessine la
+        // première cellule avec la police de la ligne
+        void Styler(ListViewItem Item)
+        {
+            var fond = Item.Index % 2 == 1 ? BackColor_ligne2 : BackColor_ligne1;
+            for (int i = 0; i < Item.SubItems.Count; i++)
+            {
+                var style = Style(Module((BListViewItem)Item.Tag, i));
+                Item.SubItems[i].ForeColor = style?.ForeColor ?? ForeColor;
+                Item.SubItems[i].BackColor = style == null || style.BackColor.IsEmpty ? fond : style.BackColor;
+                Item.SubItems[i].Font = style?.Font ?? Font;
+            }
+            Item.Font = Item.SubItems[0].Font;
         }
 
         public void RefreshColumns()
@@ -346,15 +368,19 @@ namespace Listes.DragDroppers
         public delegate void ListDragDropDoneEventHandler(ListDragDropper2 SourceMsg, ListDragDropDoneEventArgs Args);
 
         BListView _ListFrom, _ListTo;
+        List<BListViewItem> _SelectionPressee = new List<BListViewItem>();
         public event ListDragDropDoneEventHandler ListDragDropDone;
 
+        // Glisser une ligne de la sélection emporte toute la sélection, comme sous Windows : Mono la réduit
+        // à la ligne pressée avant que le glissement commence, elle est donc prise quand la ligne est pressée
         public BListView ListFrom
         {
             get { return _ListFrom; }
             set
             {
                 _ListFrom = value;
-                value.ItemDrag += (s, e) => value.DoDragDrop(value.GetMultiSelect(), DragDropEffects.Move);
+                value.MouseDown += (s, e) => _SelectionPressee = value.GetMultiSelect().ToList();
+                value.ItemDrag += (s, e) => value.DoDragDrop(_SelectionPressee.Contains((BListViewItem)((ListViewItem)e.Item).Tag) ? _SelectionPressee : value.GetMultiSelect(), DragDropEffects.Move);
             }
         }
 

@@ -98,13 +98,10 @@ namespace RepGestionBase.Utilitaire.IMessage
             return ctx.SQLReader($"SELECT no_profil FROM profil WHERE lower(utilisateur) = lower('{Nom.Replace("'", "''")}')");
         }
 
-        // Les profils d'un nom : le profil de ce nom, sinon les membres de la liste de diffusion qui le porte, celle de
-        // l'expéditeur ou, pour répondre à un message de la liste, celle d'un autre destinataire dont il est membre
-        static List<long> Profils(ContexteMetier ctx, string Nom, long Expediteur, List<long> Personnes)
+        // Les membres de la liste de diffusion du nom : celle de l'expéditeur ou, pour répondre à un message de la liste,
+        // celle d'un autre destinataire (Personnes) dont il est membre
+        static List<long> Membres(ContexteMetier ctx, string Nom, long Expediteur, List<long> Personnes)
         {
-            var profil = Profil(ctx, Nom);
-            if (profil != null)
-                return new List<long> { (long)profil };
             var membres = ctx.SqlQueryListInt64($@"SELECT no_profil FROM groupe_profil_composition WHERE actif AND no_groupe_profil = (
 SELECT g.no_groupe_profil FROM groupe_profil g WHERE g.type = 'LISTE' AND lower(g.nom) = lower('{Nom.Replace("'", "''")}') AND (g.no_profil = {Expediteur}
 OR g.no_profil IN ({string.Join(", ", Personnes.DefaultIfEmpty(Expediteur))}) AND EXISTS (SELECT 1 FROM groupe_profil_composition c
@@ -118,8 +115,10 @@ ORDER BY g.no_profil = {Expediteur} DESC LIMIT 1)");
         public void Send(ContexteMetier ctx)
         {
             long expediteur = ctx.UserParams.No_Profil;
-            var personnes = _Recipients.Select(n => Profil(ctx, n)).OfType<long>().ToList();
-            var destinataires = _Recipients.SelectMany(n => Profils(ctx, n, expediteur, personnes)).Distinct().ToList();
+            // Un nom est celui d'un profil, sinon d'une liste de diffusion
+            var profils = _Recipients.Select(n => new { Nom = n, Profil = Profil(ctx, n) }).ToList();
+            var personnes = profils.Select(p => p.Profil).OfType<long>().ToList();
+            var destinataires = profils.SelectMany(p => p.Profil != null ? new List<long> { (long)p.Profil } : Membres(ctx, p.Nom, expediteur, personnes)).Distinct().ToList();
             if (destinataires.Count == 0)
                 throw new InvalidOperationException("Aucun destinataire");
 

@@ -181,8 +181,8 @@ SELECT j.no_vendeur::text, j.jour,
 FROM (SELECT no_vendeur, date_vte AS jour FROM objectifs_vendeur UNION SELECT no_vendeur, date_doc::date FROM fo_doc WHERE no_vendeur IS NOT NULL) j;
 
 CREATE RULE objectifs_delete AS ON DELETE TO objectifs DO INSTEAD (
-    DELETE FROM objectif WHERE no_magasin::text = OLD.noentite;
-    DELETE FROM objectifs_vendeur WHERE no_vendeur::text = OLD.noentite
+    DELETE FROM objectif WHERE no_magasin::text = OLD.noentite AND date_vte = OLD.jour;
+    DELETE FROM objectifs_vendeur WHERE no_vendeur::text = OLD.noentite AND date_vte = OLD.jour
 );
 
 -- 002_IMailer : messages, une copie par profil et dossier, pièces jointes en blocs

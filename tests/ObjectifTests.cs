@@ -192,11 +192,14 @@ namespace Tests
             var form = Hote.Demarrer(Droits, "Objectif.dll").Ouvrir(Magasin);
             var liste = Afficher(form, "avMagasin", magasin, new DateTime(2025, 12, 2));
             liste.Saisir(Ligne(liste, new DateTime(2025, 12, 2)), form.Champ<BColumnHeader>("bObjectif"), "150");
-            Afficher(form, "avMagasin", horsGroupe, new DateTime(2025, 12, 2));
+            liste = Afficher(form, "avMagasin", horsGroupe, new DateTime(2025, 12, 2));
 
             Assert.Equal(3150m, _Ctx.SQLReader($"SELECT sum(ca_prev) FROM objectif WHERE no_magasin = {magasin}"));
             Assert.Equal("2 1887", _Ctx.SQLReader($"SELECT count(*) || ' ' || sum(ca_prev) FROM objectif WHERE no_magasin = {horsGroupe}"));
-            form.Close();
+            // Un jour tapé sur ce magasin et enregistré laisse ses autres jours
+            liste.Saisir(Ligne(liste, new DateTime(2025, 12, 4)), form.Champ<BColumnHeader>("bObjectif"), "333");
+            form.Champ<Button>("vOk").PerformClick();
+            Assert.Equal("3 2220", _Ctx.SQLReader($"SELECT count(*) || ' ' || sum(ca_prev) FROM objectif WHERE no_magasin = {horsGroupe}"));
         }
 
         [Fact]

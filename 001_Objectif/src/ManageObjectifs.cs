@@ -56,7 +56,7 @@ namespace Objectif
             return group == null ? DateTime.MinValue : group.DerniereDate;
         }
 
-        // Réécrit les objectifs de chaque entité modifiée, dans une transaction
+        // Réécrit les jours que tient chaque entité modifiée, dans une transaction
         public void ExecuteSaveRequest( ConnectionParameters connectionParameters )
         {
             DesignProgress.Traitment traitment = new DesignProgress.Traitment();
@@ -66,10 +66,12 @@ namespace Objectif
             {
                 foreach( ManageObjectifsGroup group in this.Where( g => g.Modifie ) )
                 {
-                    contexte.SQLReader( "delete from Objectifs where NoEntite = '" + group.NoEntite.Replace( "'", "''" ) + "'" );
                     Instructions instructions = new Instructions();
                     foreach( ManageObjectifsDetail detail in group.Details )
+                    {
+                        contexte.SQLReader( "delete from Objectifs where NoEntite = '" + group.NoEntite.Replace( "'", "''" ) + "' and Jour = '" + RepCommon.StringSQL.FormatSQLDate( detail.Date ) + "'" );
                         instructions.AddRange( detail.Sauvegarde( traitment, SGBDM.ListeConnexions ) );
+                    }
                     contexte.SendToReplicateur( 100, instructions, RepCommon.Constantes.RepPriorities.LocalSynchrone, RepCommon.Constantes.JobTypes.LocalSynchrone );
                 }
                 contexte.Commit();

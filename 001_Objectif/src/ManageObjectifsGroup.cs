@@ -50,7 +50,8 @@ namespace Objectif
 
         internal bool Modifie { get; set; }
 
-        internal IEnumerable<ManageObjectifsDetail> Details { get { return _Details.Values; } }
+        // Les jours que le groupe tient : lus ou saisis (un jour ramené à 0 compris)
+        internal IEnumerable<ManageObjectifsDetail> Details { get { return _Details.Values.Where( d => d.HasBeenModified || _Lus.Contains( d.Date ) ); } }
 
         internal DateTime DerniereDate
         {
@@ -62,12 +63,14 @@ namespace Objectif
             ManageObjectifsDetail detail = new ManageObjectifsDetail( this, "", jour.Date, objectifToDo );
             detail.ModifierObjectifDone( objectifDone );
             _Details[ jour.Date ] = detail;
+            _Lus.Add( jour.Date );
             _Total = null;
         }
 
         private readonly ManageObjectifs _Parent;
         private readonly string _NoEntite;
         private readonly SortedDictionary<DateTime, ManageObjectifsDetail> _Details = new SortedDictionary<DateTime, ManageObjectifsDetail>();
+        private readonly HashSet<DateTime> _Lus = new HashSet<DateTime>();
         private ManageObjectifsDetail _Total;
     }
 }

@@ -65,6 +65,21 @@ namespace Tests
             Assert.False(vk.IsMouvement(mvtA));
         }
 
+        // Le prix du modèle, saisi après celui d'une de ses tailles, a sa propre ligne
+        [Fact]
+        public void Prix_Du_Modele_A_Cote_De_Celui_D_Une_Taille()
+        {
+            long profil = Base.Unique(), modele = Base.Unique();
+            var ctx = Base.Contexte(profil);
+            var vk = new ValorisationKilometre(profil);
+            vk.AddVks(modele, 17, 31.4m);
+            vk.Sauvegarde(ctx);
+            vk.AddVks(modele, null, 6.5m);
+            vk.Sauvegarde(ctx);
+
+            Assert.Equal("17 31.4, 6.5", ctx.SQLReader($"SELECT string_agg(concat_ws(' ', no_dispotaille, pa), ', ' ORDER BY no_dispotaille) FROM valorisation WHERE no_profil = {profil} AND no_critmod = {modele}"));
+        }
+
         [Fact]
         public void ApplicationDePrix_Valorise_Clone_Les_Valides_Cloture_Et_Purge()
         {

@@ -83,7 +83,7 @@ namespace norteRo.Metier.Mouvement.Entrer
             if (no_dispotaille.HasValue)
                 val.Load(Contexte, new ChampWhere("valorisation", $"valorisation.no_profil = {no_profil} and valorisation.no_critmod = {no_critmod} and valorisation.no_dispotaille = {no_dispotaille}", "", ""));
             else
-                val.Load(Contexte, new ChampWhere("valorisation", $"valorisation.no_profil = {no_profil} and valorisation.no_critmod = {no_critmod}", "", ""));
+                val.Load(Contexte, new ChampWhere("valorisation", $"valorisation.no_profil = {no_profil} and valorisation.no_critmod = {no_critmod} and valorisation.no_dispotaille is null", "", ""));
 
             if (!val.NoValorisation.HasValue)
             {

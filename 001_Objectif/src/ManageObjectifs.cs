@@ -66,12 +66,11 @@ namespace Objectif
             {
                 foreach( ManageObjectifsGroup group in this.Where( g => g.Modifie ) )
                 {
+                    string jours = string.Join( ",", group.Details.Select( d => RepCommon.StringSQL.FormatSQLDate( d.Date ) ) );
+                    contexte.SQLReader( "delete from Objectifs where NoEntite = '" + group.NoEntite.Replace( "'", "''" ) + "' and Jour = any( '{" + jours + "}' )" );
                     Instructions instructions = new Instructions();
                     foreach( ManageObjectifsDetail detail in group.Details )
-                    {
-                        contexte.SQLReader( "delete from Objectifs where NoEntite = '" + group.NoEntite.Replace( "'", "''" ) + "' and Jour = '" + RepCommon.StringSQL.FormatSQLDate( detail.Date ) + "'" );
                         instructions.AddRange( detail.Sauvegarde( traitment, SGBDM.ListeConnexions ) );
-                    }
                     contexte.SendToReplicateur( 100, instructions, RepCommon.Constantes.RepPriorities.LocalSynchrone, RepCommon.Constantes.JobTypes.LocalSynchrone );
                 }
                 contexte.Commit();

@@ -363,15 +363,25 @@ WHERE no_imessage = (SELECT no_imessage FROM imessage WHERE fromname = '{moi}')"
             Assert.Equal(2, listePJs.GetAttachments().Count);
             Envoyer(compose);
             boite.Fermer();
+            // Un nom reçu avec un dossier : la pièce s'enregistre sous son seul nom de fichier
+            string nom1 = "pj/" + Path.GetFileName(f1);
+            _Ctx.SQLReader($"UPDATE piece_jointe SET nom = '{nom1}' WHERE nom = '{Path.GetFileName(f1)}'");
 
             boite = new Boite(moi);
             boite.Dossier("INBOX");
             boite.Choisir("Devis");
             var listPJ = boite.Lecteur.Champ<ListePJ>("listPJ");
-            Assert.Equal(new[] { Path.GetFileName(f1), Path.GetFileName(f2) }, listPJ.GetAttachments().Select(a => a.Name).OrderBy(n => n));
+            Assert.Equal(new[] { Path.GetFileName(f2), nom1 }, listPJ.GetAttachments().Select(a => a.Name).OrderBy(n => n));
             var pjs = listPJ.Champ<ListView>("listView1");
+            // Glisser une pièce jointe sur sa propre liste : un seul glisser, qui se termine
+            boite.Form.BringToFront();
+            pjs.Items[0].Selected = true;
+            Application.DoEvents();
+            var de = pjs.PointToScreen(new System.Drawing.Point(pjs.Items[0].Bounds.Width / 2, pjs.Items[0].Bounds.Y + 20));
+            var souris = System.Diagnostics.Process.Start("xdotool", $"mousemove {de.X} {de.Y} mousedown 1 sleep 0.3 mousemove {de.X + 5} {de.Y + 30} sleep 0.3 mousemove {de.X + 20} {de.Y + 10} sleep 0.3 mousemove {de.X + 30} {de.Y + 5} sleep 0.3 mouseup 1");
+            Assert.True(Hote.Attendre(() => souris.HasExited, 10000));
 
-            pjs.Items.Cast<ListViewItem>().Single(i => i.Champ<MetierMsgAttachement>("Attachment").Name == Path.GetFileName(f1)).Selected = true;
+            pjs.Items.Cast<ListViewItem>().Single(i => i.Champ<MetierMsgAttachement>("Attachment").Name == nom1).Selected = true;
             listPJ.Appeler("listView1_ItemActivate", null, EventArgs.Empty);
             var ouvert = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), Path.GetFileName(f1));
             Assert.Equal(File.ReadAllBytes(f1), File.ReadAllBytes(ouvert));
@@ -440,19 +450,20 @@ WHERE no_imessage = (SELECT no_imessage FROM imessage WHERE fromname = '{moi}')"
         public void Imprimer_Et_Liens_Vers_Les_Plugins_Sous_Licence()
         {
             string moi = Hote.NouveauProfil(), autre = Hote.NouveauProfil();
-            Message(autre, moi, "Objectifs", "Voir <polaris href=\"Objectifs magasin\">les objectifs</polaris>");
+            Message(autre, moi, "Objectifs", "Voir <polaris href=\"Objectifs magasin\">les objectifs</polaris> et <polaris href=\"Objectifs vendeur\">les vendeurs</polaris>");
             var boite = new Boite(moi);
             boite.Dossier("INBOX");
             boite.Choisir("Objectifs");
             var page = boite.Lecteur.Champ<VWebBrowser>("webBrowser1");
-            Assert.Contains("href=\"/plugins/Objectifs magasin\"", page.DocumentText);
+            Assert.Contains("href=\"/plugins/Objectifs magasin\" title='Cliquez sur ce lien pour ouvrir la fenêtre'>les objectifs</a>", page.DocumentText);
+            Assert.Contains("href=\"/plugins/Objectifs vendeur\" title='Cliquez sur ce lien pour ouvrir la fenêtre'>les vendeurs</a>", page.DocumentText);
 
             var dossier = Path.Combine(Path.GetTempPath(), "imprimante-" + Base.Unique());
             Environment.SetEnvironmentVariable("NORTERO_Imprimante", dossier);
             try
             {
                 boite.Lecteur.Champ<VRetractGroupBouton>("vRetractGroupBoutonPrint").PerformClick();
-                Assert.Equal("Voir les objectifs", File.ReadAllLines(Directory.GetFiles(dossier).Single()).Last());
+                Assert.Equal("Voir les objectifs et les vendeurs", File.ReadAllLines(Directory.GetFiles(dossier).Single()).Last());
             }
             finally
             {
@@ -460,7 +471,9 @@ WHERE no_imessage = (SELECT no_imessage FROM imessage WHERE fromname = '{moi}')"
             }
 
             int fenetres = Application.OpenForms.Count;
-            Assert.ThrowsAny<Exception>(() => page.Navigate("/plugins/Objectifs magasin"));
+            // Ni le plug-in refusé ni un lien vers un fichier ne lancent rien
+            page.Navigate("/plugins/Objectifs magasin");
+            page.Navigate("file:///bin/true");
             Assert.Equal(fenetres, Application.OpenForms.Count);
             boite.Fermer();
         }

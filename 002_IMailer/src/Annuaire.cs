@@ -303,7 +303,7 @@ namespace IMailer
 
             for (int i = 9; i < 17; i++)
             {
-                Field = Result.GetString(i);
+                Field = Result.IsDBNull(i) ? null : Result.GetString(i);
                 if (Field != null && Field.Length > 0)
                 {
                     HTMLOut.Append(System.Net.WebUtility.HtmlEncode(Field));

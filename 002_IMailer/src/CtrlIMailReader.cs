@@ -307,7 +307,7 @@ namespace IMailer
                 }
                 else
                 {
-                    if (LaunchPlugin(e.Url.LocalPath) == false)
+                    if (LaunchPlugin(e.Url.LocalPath) == false && (e.Url.Scheme == Uri.UriSchemeHttp || e.Url.Scheme == Uri.UriSchemeHttps || e.Url.Scheme == Uri.UriSchemeMailto))
                     {
                         System.Diagnostics.Process.Start(e.Url.ToString());
                     }
@@ -319,7 +319,7 @@ namespace IMailer
         private static string TransformPluginsLinks(string Message)
         {
             string result = Message;
-            Regex regexObj = new Regex(@"<polaris(\s*)href=[""](.*)[""](.*)>(.*)</polaris>", RegexOptions.IgnoreCase);
+            Regex regexObj = new Regex(@"<polaris(\s*)href=[""](.*?)[""](.*?)>(.*?)</polaris>", RegexOptions.IgnoreCase);
             foreach (Match m in regexObj.Matches(Message))
             {
                 if (m.Groups.Count == 5)

@@ -194,6 +194,7 @@ namespace IMailer
 			{
 				AddAttachementFromFile(openFileDialog.FileNames);
 			}
+			openFileDialog.Dispose();
 		}
 
 		public void AddAttachementFromFile(string filename)

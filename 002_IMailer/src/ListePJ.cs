@@ -117,7 +117,7 @@ namespace IMailer
                 long noAttachment;
                 if (long.TryParse(pj.NoAttachment, out noAttachment))
                 {
-                    StringBuilder SQLstr = new StringBuilder("SELECT pj.total_block, MAX(pjd.ordre) + 1 ");
+                    StringBuilder SQLstr = new StringBuilder("SELECT pj.total_block, COALESCE(MAX(pjd.ordre) + 1, 0) ");
                     SQLstr.Append("FROM piece_jointe as pj ");
                     SQLstr.Append("LEFT JOIN piece_jointe_data as pjd ON (pj.no_piece_jointe = pjd.no_piece_jointe) ");
                     SQLstr.AppendFormat("WHERE pj.no_piece_jointe = {0} ", noAttachment);
@@ -320,7 +320,7 @@ namespace IMailer
 
         public static void SaveToMyDocument(Form Parent, MetierMsgAttachement PJ)
         {
-            string destFilename = Environment.GetFolderPath(Environment.SpecialFolder.Personal).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + PJ.Name;
+            string destFilename = Environment.GetFolderPath(Environment.SpecialFolder.Personal).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + Path.GetFileName(PJ.Name);
             destFilename = GetValidWritePath(destFilename);
             DesignProgress.Traitment dp = new Traitment(LoadPack.StringFormat("Enregistrement de la pièce jointe «{0}»", PJ.Name));
             dp.TraitmentProc += (Source, Stats) => { piu_Systeme.IMail.MetierMsg.DownloadAttachment(new ContexteFrontEnd(Source), PJ, destFilename); };
@@ -435,7 +435,7 @@ namespace IMailer
                     sfd.CheckPathExists = true;
                     sfd.OverwritePrompt = true;
                     sfd.Title = LoadPack.Translate("Enregistrer sous...");
-                    sfd.FileName = li.Attachment.Name;
+                    sfd.FileName = Path.GetFileName(li.Attachment.Name);
 
                     if (sfd.ShowDialog(FindForm()) == DialogResult.OK)
                     {
@@ -443,6 +443,7 @@ namespace IMailer
                         PJ.ChosenPath = sfd.FileName;
                         itemsToSave.Add(PJ);
                     }
+                    sfd.Dispose();
                 }
 				else
 				{
@@ -453,10 +454,11 @@ namespace IMailer
                         foreach(AttachmentItem li in listView1.SelectedItems)
 						{
                             AttachmentItem PJ = (AttachmentItem)li;
-                            PJ.ChosenPath = sfd.SelectedPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + li.Attachment.Name;
+                            PJ.ChosenPath = sfd.SelectedPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + Path.GetFileName(li.Attachment.Name);
                             itemsToSave.Add(li);
                         }
                     }
+                    sfd.Dispose();
                 }
             }
             Traitment dp = new Traitment(LoadPack.Translate("Enregistrement des pièces jointes."));
@@ -490,7 +492,6 @@ namespace IMailer
         private void listView1_DragEnter(object sender, DragEventArgs e)
         {
             e.Effect = DragDropEffects.Copy;
-            PrepareDrag();
         }
         public struct SelectedItem
         {
@@ -535,7 +536,8 @@ namespace IMailer
             }
 
             e.Graphics.DrawImageUnscaled(imageList1.Images[li.ImageIndex], ImageLocation);
-            e.Graphics.DrawString(li.Txt, li.Font, new SolidBrush(li.ForeColor), new Rectangle(e.Bounds.X + 5, ImageLocation.Y + (int)_ImgSize.Height, e.Bounds.Width - 10, 16), this._TextFormater);
+            using (SolidBrush textBrush = new SolidBrush(li.ForeColor))
+                e.Graphics.DrawString(li.Txt, li.Font, textBrush, new Rectangle(e.Bounds.X + 5, ImageLocation.Y + (int)_ImgSize.Height, e.Bounds.Width - 10, 16), this._TextFormater);
 
             if (e.Item.Selected)
             {

@@ -210,9 +210,14 @@ namespace IMailer
                 groupe.Actif = !groupe.Actif;
                 _CurrentProfil.Sauvegarde(ctx);
             };
+            tr.TraitmentComplete += delegate (Traitment Source, Exception Error, ref bool ExceptionHandled)
+            {
+                if (Error == null)
+                    it.Checked = !it.Checked;
+                else
+                    (it.Tag as PMGroupProfil.GroupeProfilsComposition).Actif ^= true;
+            };
             tr.BeginExecute(this.FindForm());
-
-            it.Checked = !it.Checked;
         }
 
         void browseListMsg_AppelTraitement(Traitment Source, ProgressStats Stats, ref BListViewItem IndexDeSelection, BListViewItemCollection Items)
@@ -446,6 +451,7 @@ namespace IMailer
                 };
                 tr.TraitmentComplete += delegate(Traitment Source, Exception Error, ref bool ExceptionHandled)
                 {
+                    if (Error != null) return;
                     //on va adapté le nombre de message à ce qui est?
                     bool test = _NbMsgPerBox.Count != nbMsgPerBox.Count;
                     foreach (var item in _NbMsgPerBox)

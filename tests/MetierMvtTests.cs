@@ -48,16 +48,19 @@ WHERE e.libelle = '{libelle}' AND NOT m.emission ORDER BY 1, 3, 4", data =>
                 ["b"] = Ligne("T1", 1, 2, m2, 1),
                 ["c"] = Ligne("T2", 1, 3, m1, 2),
                 ["d"] = Ligne("T3", 1, 9, m1, 0, 5),
+                ["e"] = Ligne("T4", 1, 5, m2, 6),
             };
             lignes["d"].TagCde = tagCde;
+            // Une commande qu'aucune ligne de entcde ne porte : un transfert simple
+            lignes["e"].TagCde = "SANS" + Base.Unique();
             var mvts = new Dictionary<string, MetierMvt>();
 
             MetierMvt.ImportationTransfert(ctx, lignes, mvts, libelle, 1.5m);
 
-            Assert.Equal(3, mvts.Count);
-            Assert.Equal($"2 T1 {m1}:1=3, 2 T1 {m1}:2=4, 2 T1 {m2}:1=1, 3 T2 {m1}:1=2, 9 T3 {m1}:1=0, 9 T3 {m1}:2=5", Lire(ctx, libelle));
-            Assert.Equal(3L, ctx.SQLReader($"SELECT count(*) FROM entmvt WHERE libelle = '{libelle}' AND coef_pa = 1.5 AND no_collection = 5 AND date_valeur = '2026-03-02' AND maj = 1"));
-            Assert.Equal(3L, ctx.SQLReader($"SELECT count(*) FROM entmvt JOIN mvtmagasin USING(no_entmvt) WHERE libelle = '{libelle}' AND emission AND no_magasin = 1"));
+            Assert.Equal(4, mvts.Count);
+            Assert.Equal($"2 T1 {m1}:1=3, 2 T1 {m1}:2=4, 2 T1 {m2}:1=1, 3 T2 {m1}:1=2, 5 T4 {m2}:1=6, 9 T3 {m1}:1=0, 9 T3 {m1}:2=5", Lire(ctx, libelle));
+            Assert.Equal(4L, ctx.SQLReader($"SELECT count(*) FROM entmvt WHERE libelle = '{libelle}' AND coef_pa = 1.5 AND no_collection = 5 AND date_valeur = '2026-03-02' AND maj = 1"));
+            Assert.Equal(4L, ctx.SQLReader($"SELECT count(*) FROM entmvt JOIN mvtmagasin USING(no_entmvt) WHERE libelle = '{libelle}' AND emission AND no_magasin = 1"));
             Assert.Equal((int)TypeUniversalMvt.EmissionVteCdeTra, ctx.SQLReader($"SELECT flag_type FROM entmvt JOIN cdemvt USING(no_entmvt) WHERE no_entcde = {cde}"));
         }
 

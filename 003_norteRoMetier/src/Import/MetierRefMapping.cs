@@ -74,7 +74,7 @@ namespace norteRo.Metier.Import
             if (_RefMapping["no_param_referencier"] == null)
                 l.Add(3);
 
-            if (!Importation)
+            if (!Importation && _RefMapping["typemapping"] != null)
                 if (!NoLien.HasValue)
                     l.Add(4);
 

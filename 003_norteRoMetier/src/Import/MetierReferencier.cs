@@ -31,7 +31,7 @@ namespace norteRo.Metier.Import
         public long? NoFournisseur { get { return (long?)_Param_Referencier["no_fournisseur"]; } set { _Param_Referencier["no_fournisseur"] = value; } }
         public long? NoMappageReferencier { get { return (long?)_Param_Referencier["no_mappage_referencier"]; } set { _Param_Referencier["no_mappage_referencier"] = value; } }
         public string DonneeXml { get { return (string)_Param_Referencier["donneexml"]; } set { _Param_Referencier["donneexml"] = value; } }
-        public string Libelle { get { return (string)_Param_Referencier["libelle"]; } set { _Param_Referencier["libelle"] = value.Trim().ToLower(); } }
+        public string Libelle { get { return (string)_Param_Referencier["libelle"]; } set { _Param_Referencier["libelle"] = value?.Trim().ToLower(); } }
         #endregion
 
         public static MetierReferencier LoadReferencier(ContexteMetier Contexte, long no_param_referencier)

@@ -81,7 +81,7 @@ namespace norteRo.Metier.Mouvement
                         string CleUniciteImport = CalculCleUniciteImport(line);
                         if (!DicMetierMvt.ContainsKey(CleUniciteImport))
                         {
-                            if (line.TagCde != "" && hTagCde.ContainsKey(line.TagCde))
+                            if (line.TagCde != "" && hTagMAgasin.ContainsKey(line.TagCde))
                             {
                                 TypeUniversalMvt UniversalMvt = TypeUniversalMvt == TypeUniversalMvt.Aucun ? line.TypeUniversalMvt : TypeUniversalMvt;
                                 switch (UniversalMvt)
@@ -179,6 +179,7 @@ namespace norteRo.Metier.Mouvement
                                 leTransfert.SetQuantite(ContexteMetier, tailleLine.Ordre, tailleLine.Qte);
                             }
                             SauveRequired = true;
+                            GroupKey = CalculCleUniciteCritereImport(line);
                         }
                     }
                 }

@@ -68,7 +68,7 @@ namespace norteRo.Metier.Mouvement.Entrer
             var l = new List<int>();
 
             if (_Valorisation["no_profil"] == null)
-                l.Add(0);
+                l.Add(1);
 
             return l;
         }

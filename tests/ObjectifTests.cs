@@ -136,7 +136,27 @@ namespace Tests
             Afficher(form, "avMagasin", autre, new DateTime(2025, 4, 12));
             Assert.Equal("29 3405 555", Lire(magasin));
             Assert.Equal("30 6000 200", Lire(autre));
-            form.Close();
+
+            // La base refuse l'enregistrement : la fenêtre reste ouverte avec sa saisie, enregistrée par le OK suivant
+            liste = Afficher(form, "avMagasin", magasin, new DateTime(2025, 4, 12));
+            liste.Saisir(Ligne(liste, new DateTime(2025, 4, 13)), bObjectif, "777");
+            _Ctx.SQLReader($"ALTER TABLE objectif ADD CONSTRAINT refus_{magasin} CHECK (no_magasin <> {magasin}) NOT VALID");
+            var message = new Timer { Interval = 200 };
+            message.Tick += (s, e) => Application.OpenForms.OfType<AvForm.BddMessageManager>().ToList().ForEach(f => f.Close());
+            try
+            {
+                message.Start();
+                form.Champ<Button>("vOk").PerformClick();
+            }
+            finally
+            {
+                message.Stop();
+                _Ctx.SQLReader($"ALTER TABLE objectif DROP CONSTRAINT refus_{magasin}");
+            }
+            Assert.True(form.Visible);
+            Assert.Equal("29 3405 555", Lire(magasin));
+            form.Champ<Button>("vOk").PerformClick();
+            Assert.Equal("29 4082 777", Lire(magasin));
         }
 
         // Un magasin et son vendeur sans aucune ligne : ce qui est tapé va dans la table du type de la fenêtre

@@ -18,7 +18,7 @@ namespace Objectif
         public DataRow Row { get; set; }
 
         // Le groupe quand il a des objectifs ; [DateTime.MaxValue] en donne le total
-        public ManageObjectifsGroup Objectiver { get { return _Details.Count == 0 ? null : this; } }
+        public ManageObjectifsGroup Objectiver { get { return Details.Any() ? this : null; } }
 
         public ManageObjectifsDetail this[ DateTime date ]
         {

@@ -707,7 +707,7 @@ namespace Objectif
                                     "(" + ex.InnerException.Message + ")" : "");
                                 BddMessageManager txt = new BddMessageManager(this, vTagLabel.Text, messageExp);
                                 txt.ShowDialog();
-                                return;
+                                throw;
                             }
                             try
                             {
@@ -724,10 +724,16 @@ namespace Objectif
 
                                 BddMessageManager txt = new BddMessageManager(this, vTagLabel.Text, messageExp);
                                 txt.ShowDialog();
+                                throw;
                             }
                         };
                 dp.TraitmentComplete += (DesignProgress.Traitment code, Exception result, ref bool param) =>
                 {
+                    if (result != null)
+                    {
+                        param = true; // l'erreur est déjà montrée, la saisie reste à enregistrer
+                        return;
+                    }
                     if (listeObjectif1.Objectif.Row?.Table != null && listeObjectif1.Objectif.Row.Table.DataSet != null)
                     {
                         listeObjectif1.Objectif.Row.Table.DataSet.AcceptChanges();

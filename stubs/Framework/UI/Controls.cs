@@ -320,6 +320,9 @@ namespace AvForm
             Text = Titre;
             this.Owner = Owner;
             Controls.Add(new Label { Dock = DockStyle.Fill, Text = Message });
+            var ok = new Button { Dock = DockStyle.Bottom, Text = "OK", DialogResult = DialogResult.OK };
+            Controls.Add(ok);
+            AcceptButton = ok;
         }
     }
 }

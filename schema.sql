@@ -1,6 +1,6 @@
 -- Tables, vues et règles dont les jobs ont besoin, dans leur forme la plus simple (clé primaire no_<table>).
 
--- 003_norteRoMetier : import
+-- norteRo.Metier : import
 CREATE TABLE ref_mapping (
     no_ref_mapping bigserial PRIMARY KEY,
     no_param_referencier bigint,
@@ -21,7 +21,7 @@ CREATE TABLE param_referencier (
     libelle text
 );
 
--- 003_norteRoMetier : mouvements
+-- norteRo.Metier : mouvements
 CREATE TABLE article (
     no_article bigserial PRIMARY KEY,
     no_critmod bigint,
@@ -142,7 +142,7 @@ CREATE TABLE vendeur (
     no_magasin bigint
 );
 
--- 001_Objectif
+-- Objectif
 CREATE TABLE objectif (
     no_objectif bigserial PRIMARY KEY,
     no_magasin bigint,
@@ -185,7 +185,7 @@ CREATE RULE objectifs_delete AS ON DELETE TO objectifs DO INSTEAD (
     DELETE FROM objectifs_vendeur WHERE no_vendeur::text = OLD.noentite AND date_vte = OLD.jour
 );
 
--- 002_IMailer : messages, une copie par profil et dossier, pièces jointes en blocs
+-- IMailer : messages, une copie par profil et dossier, pièces jointes en blocs
 CREATE TABLE imessage (
     no_imessage bigserial PRIMARY KEY,
     subject text,

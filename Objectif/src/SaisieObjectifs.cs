@@ -661,7 +661,7 @@ namespace Objectif
                     listeObjectif1.Date = DateErronner(_CurrentObjectifs.GetLastObj(_NoEntite), _CurrentObjectifs, baseDate, _NoEntite) ? baseDate : _CurrentObjectifs.GetLastObj(_NoEntite);
                     avDate.Date = listeObjectif1.Date.Date;
 
-                    this.Text = Archy.si.TOTP.Res("Objectif") +" " +GetCurrentMagasin().Surcom +avMagasin.ContenuText +" " +avMagasin.InfosLibelle;
+                    this.Text = LoadPack.Translate("Objectif") +" " +GetCurrentMagasin().Surcom +avMagasin.ContenuText +" " +avMagasin.InfosLibelle;
                 }
                 catch (Exception ex)
                 {

@@ -1,4 +1,4 @@
-// Stand-ins for small pieces of the maker's libraries used by the plug-ins: date helpers, store information, resources.
+// Stand-ins for small pieces of the maker's libraries used by the plug-ins: date helpers and store information.
 using System;
 
 namespace TemplateObjet
@@ -23,13 +23,5 @@ namespace InfosReaders
     public class InfosMagasin
     {
         public string Surcom { get; set; } = "";
-    }
-}
-
-namespace Archy.si
-{
-    public static class TOTP
-    {
-        public static string Res(string Texte) { return Texte; }
     }
 }

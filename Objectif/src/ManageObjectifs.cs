@@ -86,7 +86,7 @@ namespace Objectif
         }
 
         // Le groupe affiché : celui de l'entité (il rejoint les autres à sa première saisie), aucun pour "tous"
-        public static ManageObjectifsGroup CalcultaeObjectifGrp( string noEntite, ManageObjectifs current, ManageObjectifs an1 )
+        public static ManageObjectifsGroup CalculateObjectifGrp( string noEntite, ManageObjectifs current, ManageObjectifs an1 )
         {
             if( noEntite == "tous" )
                 return new ManageObjectifsGroup( null, noEntite );

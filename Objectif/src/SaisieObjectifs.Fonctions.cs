@@ -21,7 +21,7 @@ namespace Objectif
 		private void vOptions_CheckedChanged(object sender, EventArgs e)
 		{
 			if (_CurrentObjectifs != null)
-				listeObjectif1.Objectif = ManageObjectifs.CalcultaeObjectifGrp(vCheckTout.Checked ? "tous" : _NoEntite, _CurrentObjectifs, _AN1Objectifs);
+				listeObjectif1.Objectif = ManageObjectifs.CalculateObjectifGrp(vCheckTout.Checked ? "tous" : _NoEntite, _CurrentObjectifs, _AN1Objectifs);
 		}
 		#endregion
 
@@ -75,7 +75,7 @@ namespace Objectif
 			else
 				avMagasin.ContenuText = choix;
 			if (_CurrentObjectifs != null)
-				listeObjectif1.Objectif = ManageObjectifs.CalcultaeObjectifGrp(vCheckTout.Checked ? "tous" : _NoEntite, _CurrentObjectifs, _AN1Objectifs);
+				listeObjectif1.Objectif = ManageObjectifs.CalculateObjectifGrp(vCheckTout.Checked ? "tous" : _NoEntite, _CurrentObjectifs, _AN1Objectifs);
 		}
 
 		// Le filtre de la source "Objectifs" : les objectifs du type de la fenêtre

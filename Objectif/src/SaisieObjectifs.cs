@@ -27,7 +27,7 @@ namespace Objectif
 {
 	public partial class SaisieObjectifs : VForm
 	{
-		#region Champs*
+		#region Champs
 		bool _Action = false;
 		int cpt = 0;
 		protected string _NoEntite = "";
@@ -36,7 +36,7 @@ namespace Objectif
 		private JourBase _JoursOuverture = JourBase.Aucun6;
 		#endregion
 
-		#region Membres privés*
+		#region Membres privés
 		protected string _SymboleMonetaire = "";
 
         decimal _TotalCumulObjToDoA = 0;
@@ -170,7 +170,7 @@ namespace Objectif
 		private VLabel vTotalp100;
 		#endregion
 
-		#region Constructeur*
+		#region Constructeur
 		public SaisieObjectifs()
 		{
 			InitializeComponent();
@@ -259,7 +259,7 @@ namespace Objectif
 
 			_Buffer[3].Add(this.bVariationAAnn_1C);
 			_Buffer[3].Add(this.bVariationAAnn_1);
-			#region Valeurs*
+			#region Valeurs
 			listeObjectif1.Action = (List) =>
 			{
 				_TotalCumulSemObjToDoA = 0;
@@ -557,7 +557,7 @@ namespace Objectif
 
 		#endregion
 
-		#region Méthodes publiques*
+		#region Méthodes publiques
 
 		/// <summary>
 		/// Méthode pour le chargement des objectifs.
@@ -632,7 +632,7 @@ namespace Objectif
                 try
                 {
                     cpt++;
-                    listeObjectif1.Objectif = ManageObjectifs.CalcultaeObjectifGrp(tous ? "tous":_NoEntite, _CurrentObjectifs, _AN1Objectifs);
+                    listeObjectif1.Objectif = ManageObjectifs.CalculateObjectifGrp(tous ? "tous":_NoEntite, _CurrentObjectifs, _AN1Objectifs);
 
                     if (!_CurrentObjectifs.ObjectiveKeys.Contains(_NoEntite))
                     {

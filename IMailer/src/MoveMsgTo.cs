@@ -67,19 +67,19 @@ namespace IMailer
     private void vButtonTemplateOk_Click(object sender, EventArgs e)
     {
       Traitment moveMsg = new Traitment(LoadPack.Translate("Déplacement du(des) message(s)"));
-      moveMsg.ContextData = (object) this.TranslateBox(this.vTextBox1.Text);
+      moveMsg.ContextData = this.TranslateBox(this.vTextBox1.Text);
       moveMsg.TraitmentProc += new Traitment.TraitmentEventHandler((Traitment Source, ProgressStats Stats) =>
       {
-        ContexteFrontEnd contexte = new ContexteFrontEnd((ProgressTraitment) Source);
+        ContexteFrontEnd contexte = new ContexteFrontEnd(Source);
         if (this._NoMails != null)
         {
-          piu_Systeme.IMail.MetierMsg.MultiMove((ContexteMetier) contexte, this.CurrentFolder, (string) moveMsg.ContextData, this._NoMails);
+          piu_Systeme.IMail.MetierMsg.MultiMove(contexte, this.CurrentFolder, (string) moveMsg.ContextData, this._NoMails);
           return;
         }
-        this._Msg.MoveTo((ContexteMetier) contexte, (string) moveMsg.ContextData, this.CurrentFolder);
+        this._Msg.MoveTo(contexte, (string) moveMsg.ContextData, this.CurrentFolder);
       });
       moveMsg.TraitmentComplete += new Traitment.TraitmentCompleteEventHandler((Traitment Source, Exception Error, ref bool ExceptionHandled) => this.Close());
-      moveMsg.BeginExecute((Form) this);
+      moveMsg.BeginExecute(this);
     }
 
     protected override void Dispose(bool disposing)
@@ -101,7 +101,7 @@ namespace IMailer
       this.vButtonTemplateCancel.ButtonTemplate = VButtonTemplateType.Cancel;
       this.vButtonTemplateCancel.DialogResult = DialogResult.Cancel;
       this.vButtonTemplateCancel.IconSize = 32;
-      this.vButtonTemplateCancel.Image = (Image) null;
+      this.vButtonTemplateCancel.Image = null;
       this.vButtonTemplateCancel.ImageAlign = ContentAlignment.MiddleLeft;
       this.vButtonTemplateCancel.ImageFromIconPack = "Annuler";
       this.vButtonTemplateCancel.Location = new Point(205, 68);
@@ -110,14 +110,14 @@ namespace IMailer
       this.vButtonTemplateCancel.Size = new Size(75, 23);
       this.vButtonTemplateCancel.TabIndex = 2;
       this.vButtonTemplateCancel.Text = "&Annuler";
-      this.vToolTip.SetToolTip((Control) this.vButtonTemplateCancel, "");
+      this.vToolTip.SetToolTip(this.vButtonTemplateCancel, "");
       this.vButtonTemplateCancel.UseVisualStyleBackColor = true;
       this.vButtonTemplateCancel.Click += new EventHandler(this.vButtonTemplateCancel_Click);
       this.vButtonTemplateOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
       this.vButtonTemplateOK.ButtonTemplate = VButtonTemplateType.Validate;
       this.vButtonTemplateOK.DialogResult = DialogResult.OK;
       this.vButtonTemplateOK.IconSize = 32;
-      this.vButtonTemplateOK.Image = (Image) null;
+      this.vButtonTemplateOK.Image = null;
       this.vButtonTemplateOK.ImageAlign = ContentAlignment.MiddleLeft;
       this.vButtonTemplateOK.ImageFromIconPack = "Ok";
       this.vButtonTemplateOK.Location = new Point(124, 68);
@@ -126,19 +126,19 @@ namespace IMailer
       this.vButtonTemplateOK.Size = new Size(75, 23);
       this.vButtonTemplateOK.TabIndex = 1;
       this.vButtonTemplateOK.Text = "&Valider";
-      this.vToolTip.SetToolTip((Control) this.vButtonTemplateOK, "Ferme la fenêtre");
+      this.vToolTip.SetToolTip(this.vButtonTemplateOK, "Ferme la fenêtre");
       this.vButtonTemplateOK.UseVisualStyleBackColor = true;
       this.vButtonTemplateOK.Click += new EventHandler(this.vButtonTemplateOk_Click);
       this.vGroupBox1.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
       this.vGroupBox1.BackColor = SystemColors.Control;
-      this.vGroupBox1.Controls.Add((Control) this.vTextBox1);
+      this.vGroupBox1.Controls.Add(this.vTextBox1);
       this.vGroupBox1.Location = new Point(12, 12);
       this.vGroupBox1.Name = "vGroupBox1";
       this.vGroupBox1.Size = new Size(268, 49);
       this.vGroupBox1.TabIndex = 0;
       this.vGroupBox1.TabStop = false;
       this.vGroupBox1.Text = "Déplacer le message vers la boite...";
-      this.vToolTip.SetToolTip((Control) this.vGroupBox1, "");
+      this.vToolTip.SetToolTip(this.vGroupBox1, "");
       this.vTextBox1.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
       this.vTextBox1.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
       this.vTextBox1.AutoCompleteSource = AutoCompleteSource.CustomSource;
@@ -149,20 +149,20 @@ namespace IMailer
       this.vTextBox1.SupportTransparency = false;
       this.vTextBox1.TabIndex = 0;
       this.vTextBox1.TextInterieur = "";
-      this.vToolTip.SetToolTip((Control) this.vTextBox1, "");
-      this.AcceptButton = (IButtonControl) this.vButtonTemplateOK;
+      this.vToolTip.SetToolTip(this.vTextBox1, "");
+      this.AcceptButton = this.vButtonTemplateOK;
       this.AuthorizePlugin = false;
       this.AutoScaleMode = AutoScaleMode.None;
-      this.CancelButton = (IButtonControl) this.vButtonTemplateCancel;
+      this.CancelButton = this.vButtonTemplateCancel;
       this.ClientSize = new Size(292, 103);
-      this.Controls.Add((Control) this.vGroupBox1);
-      this.Controls.Add((Control) this.vButtonTemplateOK);
-      this.Controls.Add((Control) this.vButtonTemplateCancel);
+      this.Controls.Add(this.vGroupBox1);
+      this.Controls.Add(this.vButtonTemplateOK);
+      this.Controls.Add(this.vButtonTemplateCancel);
       this.MaximizeBox = false;
       this.MinimizeBox = false;
       this.Name = nameof (MoveMsgTo);
       this.Text = "Déplacement du message";
-      this.vToolTip.SetToolTip((Control) this, "");
+      this.vToolTip.SetToolTip(this, "");
       this.vGroupBox1.ResumeLayout(false);
       this.vGroupBox1.PerformLayout();
       this.ResumeLayout(false);

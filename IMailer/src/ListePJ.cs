@@ -305,14 +305,13 @@ namespace IMailer
 
         public static void SaveToFile(Form Parent, MetierMsgAttachement PJ, string Filename)
         {
-            string destFilename = Filename;
             DesignProgress.Traitment dp = new Traitment(LoadPack.StringFormat("Enregistrement de la pièce jointe «{0}»", PJ.Name));
-            dp.TraitmentProc += (Source, Stats) => { piu_Systeme.IMail.MetierMsg.DownloadAttachment(new ContexteFrontEnd(Source), PJ, destFilename); };
+            dp.TraitmentProc += (Source, Stats) => { piu_Systeme.IMail.MetierMsg.DownloadAttachment(new ContexteFrontEnd(Source), PJ, Filename); };
             dp.TraitmentComplete += (Traitment Source, Exception Error, ref bool ExceptionHandled) =>
             {
                 if (Error == null)
                 {
-                    StartFile(destFilename);
+                    StartFile(Filename);
                 }
             };
             dp.BeginExecute(Parent);
@@ -392,8 +391,6 @@ namespace IMailer
         #region specific functions
         private AttachmentItem GetItemForNo(string No)
         {
-
-            AttachmentItem res = null;
             foreach (AttachmentItem li in this.listView1.Items)
             {
                 if (li.Attachment.NoAttachment == No)
@@ -401,7 +398,7 @@ namespace IMailer
                     return li;
                 }
             }
-            return res;
+            return null;
         }
 
         public static void StartFile(string FilePath)
@@ -411,12 +408,11 @@ namespace IMailer
 
         public static string GetValidWritePath(string ChosenPath)
 		{
-            string res = ChosenPath, alt;
+            string res = ChosenPath;
             int i = 1;
             while (File.Exists(res))
             {
-                alt = Path.GetDirectoryName(ChosenPath) + "\\" + Path.GetFileNameWithoutExtension(ChosenPath) + "(" + (i++) + ")" + Path.GetExtension(ChosenPath);
-                res = alt;
+                res = Path.GetDirectoryName(ChosenPath) + "\\" + Path.GetFileNameWithoutExtension(ChosenPath) + "(" + (i++) + ")" + Path.GetExtension(ChosenPath);
             }
             return res;
         }
@@ -439,26 +435,24 @@ namespace IMailer
 
                     if (sfd.ShowDialog(FindForm()) == DialogResult.OK)
                     {
-                        AttachmentItem PJ = (AttachmentItem)listView1.SelectedItems[0];
-                        PJ.ChosenPath = sfd.FileName;
-                        itemsToSave.Add(PJ);
+                        li.ChosenPath = sfd.FileName;
+                        itemsToSave.Add(li);
                     }
                     sfd.Dispose();
                 }
 				else
 				{
-                    FolderBrowserDialog sfd = new FolderBrowserDialog();
-                    sfd.RootFolder = Environment.SpecialFolder.Desktop;
-                    if (sfd.ShowDialog(FindForm()) == DialogResult.OK)
+                    FolderBrowserDialog fbd = new FolderBrowserDialog();
+                    fbd.RootFolder = Environment.SpecialFolder.Desktop;
+                    if (fbd.ShowDialog(FindForm()) == DialogResult.OK)
                     {
                         foreach(AttachmentItem li in listView1.SelectedItems)
 						{
-                            AttachmentItem PJ = (AttachmentItem)li;
-                            PJ.ChosenPath = sfd.SelectedPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + Path.GetFileName(li.Attachment.Name);
+                            li.ChosenPath = fbd.SelectedPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + Path.GetFileName(li.Attachment.Name);
                             itemsToSave.Add(li);
                         }
                     }
-                    sfd.Dispose();
+                    fbd.Dispose();
                 }
             }
             Traitment dp = new Traitment(LoadPack.Translate("Enregistrement des pièces jointes."));
@@ -537,7 +531,7 @@ namespace IMailer
 
             e.Graphics.DrawImageUnscaled(imageList1.Images[li.ImageIndex], ImageLocation);
             using (SolidBrush textBrush = new SolidBrush(li.ForeColor))
-                e.Graphics.DrawString(li.Txt, li.Font, textBrush, new Rectangle(e.Bounds.X + 5, ImageLocation.Y + (int)_ImgSize.Height, e.Bounds.Width - 10, 16), this._TextFormater);
+                e.Graphics.DrawString(li.Txt, li.Font, textBrush, new Rectangle(e.Bounds.X + 5, ImageLocation.Y + _ImgSize.Height, e.Bounds.Width - 10, 16), this._TextFormater);
 
             if (e.Item.Selected)
             {

@@ -19,7 +19,7 @@ namespace IMailer
 {
 	public class IMailCompose : VForm, ISendMessageForm
 	{
-		private MetierMsg _nOriginalMsg;
+		private MetierMsg _OriginalMsg;
 		private bool _OriginalAnswerAll;
 		private bool _Reexp;
 		private string[] DragFiles;
@@ -85,27 +85,26 @@ namespace IMailer
 			avComboBoxEnumPrio.SelectedItem = IMailPriorities.Normale;
 			UMessageModele uMessageModele = new UMessageModele();
 			UMessageSanitizer oDefDest = new UMessageSanitizer("", null, null, null, false);
-			if (_nOriginalMsg != null)
+			if (_OriginalMsg != null)
 			{
-				string text = (!_Reexp) ? LoadPack.Translate("Re : ") : LoadPack.Translate("Trsf :");
-				vTextBoxSujet.Text = text + _nOriginalMsg.Subject;
+				vTextBoxSujet.Text = ((!_Reexp) ? LoadPack.Translate("Re : ") : LoadPack.Translate("Trsf :")) + _OriginalMsg.Subject;
 				if (_Reexp)
 				{
-					_Answer = _nOriginalMsg.HTMLMessageBody.Replace("<body>", "<body><p>" + LoadPack.Translate("Transfert de message : ") + "</p><div class=\"answer\">").Replace("</body>", "</div></body>");
+					_Answer = _OriginalMsg.HTMLMessageBody.Replace("<body>", "<body><p>" + LoadPack.Translate("Transfert de message : ") + "</p><div class=\"answer\">").Replace("</body>", "</div></body>");
 				}
 				else
 				{
-					_Answer = _nOriginalMsg.HTMLMessageBody.Replace("<body>", "<body><p>" + LoadPack.StringFormat("En réponse au message de {0} qui a écrit : ", _nOriginalMsg.SenderName) + "</p><div class=\"answer\">").Replace("</body>", "</div></body>");
+					_Answer = _OriginalMsg.HTMLMessageBody.Replace("<body>", "<body><p>" + LoadPack.StringFormat("En réponse au message de {0} qui a écrit : ", _OriginalMsg.SenderName) + "</p><div class=\"answer\">").Replace("</body>", "</div></body>");
 				}
 				if (_OriginalAnswerAll)
 				{
-					if (SGBDM.Replicateur.CurrentUser.Name.ToLower() != _nOriginalMsg.SenderName.ToLower())
+					if (SGBDM.Replicateur.CurrentUser.Name.ToLower() != _OriginalMsg.SenderName.ToLower())
 					{
-						uMessageModele.AddRecipients(_nOriginalMsg.SenderName);
+						uMessageModele.AddRecipients(_OriginalMsg.SenderName);
 					}
-					foreach (string destinataire in _nOriginalMsg.GetDestinataires())
+					foreach (string destinataire in _OriginalMsg.GetDestinataires())
 					{
-						if (destinataire.ToLower() != _nOriginalMsg.SenderName.ToLower() && SGBDM.Replicateur.CurrentUser.Name.ToLower() != destinataire.ToLower())
+						if (destinataire.ToLower() != _OriginalMsg.SenderName.ToLower() && SGBDM.Replicateur.CurrentUser.Name.ToLower() != destinataire.ToLower())
 						{
 							uMessageModele.AddRecipients(destinataire);
 						}
@@ -113,7 +112,7 @@ namespace IMailer
 				}
 				else if (!_Reexp)
 				{
-					uMessageModele.AddRecipients(_nOriginalMsg.SenderName);
+					uMessageModele.AddRecipients(_OriginalMsg.SenderName);
 				}
 				if (_Answer == "")
 				{
@@ -136,7 +135,7 @@ namespace IMailer
 		public IMailCompose(MetierMsg Msg, bool AnswerAll, bool Reexpedition)
 			: this()
 		{
-			_nOriginalMsg = Msg;
+			_OriginalMsg = Msg;
 			_OriginalAnswerAll = AnswerAll;
 			_Reexp = Reexpedition;
 		}
@@ -210,9 +209,9 @@ namespace IMailer
 
 		public void AddAttachementFromFile(string[] filenames)
 		{
-			foreach (string text in filenames)
+			foreach (string filename in filenames)
 			{
-				AddAttachementFromFile(text, Path.GetFileName(text));
+				AddAttachementFromFile(filename, Path.GetFileName(filename));
 			}
 		}
 
@@ -232,8 +231,8 @@ namespace IMailer
 
 		private void IMailCompose_DragEnter(object sender, DragEventArgs e)
 		{
-			string[] array = (string[])(DragFiles = (string[])e.Data.GetData(DataFormats.FileDrop, autoConvert: false));
-			if (array != null && array.Length > 0)
+			DragFiles = (string[])e.Data.GetData(DataFormats.FileDrop, autoConvert: false);
+			if (DragFiles != null && DragFiles.Length > 0)
 			{
 				e.Effect = DragDropEffects.Link;
 			}

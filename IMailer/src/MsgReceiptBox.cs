@@ -160,23 +160,23 @@ namespace IMailer
             sDefaultP.IconPackImg = "Attachment16";
             _IndexStyleMargePJ = browseListMsg.StyleCase.Add(sDefaultP);
 
-            BStyle sPrioLow = new BStyle();
-            sPrioLow.IconPackImg = "MajTotale";
-            sPrioLow.IconSize = 90;
-            sPrioLow.ImageAlign = ContentAlignment.MiddleCenter;
-            _IndexStylePrioLow = browseListMsg.StyleCase.Add(sPrioLow);
+            BStyle sPrio = new BStyle();
+            sPrio.IconPackImg = "MajTotale";
+            sPrio.IconSize = 90;
+            sPrio.ImageAlign = ContentAlignment.MiddleCenter;
+            _IndexStylePrioLow = browseListMsg.StyleCase.Add(sPrio);
 
-            sPrioLow = new BStyle();
-            sPrioLow.IconPackImg = "MajPartielle";
-            sPrioLow.IconSize = 90;
-            sPrioLow.ImageAlign = ContentAlignment.MiddleCenter;
-            _IndexStylePrioMedium = browseListMsg.StyleCase.Add(sPrioLow);
+            sPrio = new BStyle();
+            sPrio.IconPackImg = "MajPartielle";
+            sPrio.IconSize = 90;
+            sPrio.ImageAlign = ContentAlignment.MiddleCenter;
+            _IndexStylePrioMedium = browseListMsg.StyleCase.Add(sPrio);
 
-            sPrioLow = new BStyle();
-            sPrioLow.IconPackImg = "MajAucun";
-            sPrioLow.IconSize = 90;
-            sPrioLow.ImageAlign = ContentAlignment.MiddleCenter;
-            _IndexStylePrioHigh = browseListMsg.StyleCase.Add(sPrioLow);
+            sPrio = new BStyle();
+            sPrio.IconPackImg = "MajAucun";
+            sPrio.IconSize = 90;
+            sPrio.ImageAlign = ContentAlignment.MiddleCenter;
+            _IndexStylePrioHigh = browseListMsg.StyleCase.Add(sPrio);
 
             browseColumnHeaderPrio.InfoToolTip = LoadPack.Translate("?IMG<MajAucun> Haute\n?IMG<MajPartielle> Moyenne\n?IMG<MajTotale> Basse");
 
@@ -283,7 +283,7 @@ namespace IMailer
                     string nAdd = "";
                     if (n > 0)
                     {
-                        fonte = 0; // mettre en gras
+                        fonte = _IndexStyleBold; // mettre en gras
                         nAdd = " (" + n.ToString() + ")";
                     }
 
@@ -291,13 +291,13 @@ namespace IMailer
                     if (Enum.TryParse(s, true, out mine))
                     {
                         item.data = new BListViewModule[2]{
-                    new BListViewModule(EnumDescription.ReturnCategory(mine) + nAdd, (int)fonte),
+                    new BListViewModule(EnumDescription.ReturnCategory(mine) + nAdd, fonte),
                     new BListViewModule(s)};
                     }
                     else
                     {
                         item.data = new BListViewModule[2]{
-                    new BListViewModule(s + nAdd, (int)fonte),
+                    new BListViewModule(s + nAdd, fonte),
                     new BListViewModule(s)};
                     }
 
@@ -317,22 +317,21 @@ namespace IMailer
                 int fonte = 1;
                 if (item.Value > 0)
                 {
-                    fonte = 0; // mettre en gras
+                    fonte = _IndexStyleBold; // mettre en gras
                     nAdd = " (" + item.Value.ToString() + ")";
                 }
 
-                BListViewItem liNew = new BListViewItem();
                 MetierMsg.DefaultBoxes mine;
                 if (Enum.TryParse(item.Key, true, out mine))
                 {
                     listeBox.Items.Add(new BListViewItem(
-                        new BListViewModule(EnumDescription.ReturnCategory(mine) + nAdd, (int)fonte),
+                        new BListViewModule(EnumDescription.ReturnCategory(mine) + nAdd, fonte),
                         new BListViewModule(item.Key)));
                 }
                 else
                 {
                     listeBox.Items.Add(new BListViewItem(
-                        new BListViewModule(item.Key + nAdd, (int)fonte),
+                        new BListViewModule(item.Key + nAdd, fonte),
                         new BListViewModule(item.Key)));
                 }
             }
@@ -453,20 +452,20 @@ namespace IMailer
                 {
                     if (Error != null) return;
                     //on va adapté le nombre de message à ce qui est?
-                    bool test = _NbMsgPerBox.Count != nbMsgPerBox.Count;
+                    bool boxesChanged = _NbMsgPerBox.Count != nbMsgPerBox.Count;
                     foreach (var item in _NbMsgPerBox)
                     {
                         Tuple<int, int> valt;
                         if (!nbMsgPerBox.TryGetValue(item.Key, out valt))
                         {
-                            test = true;
+                            boxesChanged = true;
                             break;
                         }
                         else
                         {
                             if (item.Value.Item1.CompareTo(valt.Item1) != 0)
                             {
-                                test = true;
+                                boxesChanged = true;
                                 break;
                             }
                         }
@@ -483,7 +482,7 @@ namespace IMailer
                     }
 
                     FillListBox();
-                    if (test) UpdateBrowseCondition();
+                    if (boxesChanged) UpdateBrowseCondition();
                 };
                 tr.BeginExecute(this);
             }
@@ -497,8 +496,8 @@ namespace IMailer
 
         void listeBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            string age = (string)listeBox.Items[listeBox.Selected].data[1].donnee;
-            if (age == MetierMsg.DirectoryTRASH)
+            string directory = (string)listeBox.Items[listeBox.Selected].data[1].donnee;
+            if (directory == MetierMsg.DirectoryTRASH)
             {
                 toolStripButtonDelete.Text = LoadPack.Translate("Restaurer");
                 toolStripButtonDelete.Image = LoadPack.Images("Restauration");
@@ -509,9 +508,9 @@ namespace IMailer
                 toolStripButtonDelete.Image = LoadPack.Images("delete_msg", 32);
             }
 
-            if (age == MetierMsg.DirectorySENT)
+            if (directory == MetierMsg.DirectorySENT)
                 toolStripButtonMove.Enabled = false;
-            else if (age == MetierMsg.DirectoryTRASH)
+            else if (directory == MetierMsg.DirectoryTRASH)
             {
                 toolStripButtonMove.Enabled = false;
                 toolStripButtonDelete.Enabled = true;
@@ -522,7 +521,7 @@ namespace IMailer
                 toolStripButtonMove.Enabled = true;
             }
 
-            if (age == MetierMsg.DirectorySENT)
+            if (directory == MetierMsg.DirectorySENT)
             {
                 if (_colNbLect.ListView == null)
                 {
@@ -603,7 +602,7 @@ namespace IMailer
             }
         }
 
-        void vToolStrip_Click(object sender, EventArgs e)
+        void toolStripButtonDelete_Click(object sender, EventArgs e)
         {
             if (browseListMsg.SelectValide())
             {
@@ -757,7 +756,7 @@ namespace IMailer
                 }
                 else
                 {
-                    vToolStrip_Click(sender, EventArgs.Empty);
+                    toolStripButtonDelete_Click(sender, EventArgs.Empty);
                 }
             }
         }
@@ -1225,7 +1224,7 @@ namespace IMailer
             this.toolStripButtonDelete.Size = new Size(66, 43);
             this.toolStripButtonDelete.Text = "Supprimer";
             this.toolStripButtonDelete.TextImageRelation = TextImageRelation.ImageAboveText;
-            this.toolStripButtonDelete.Click += new EventHandler(this.vToolStrip_Click);
+            this.toolStripButtonDelete.Click += new EventHandler(this.toolStripButtonDelete_Click);
             // 
             // toolStripSeparator2
             // 

@@ -158,17 +158,17 @@ namespace norteRo.Metier.Mouvement.Entrer
             using (ContexteMetier.UseLog("PA-Temp-Change-Valeur"))
             {
                 ContexteMetier.Logs.Info("Annulation et clonage");
-                var l = ContexteMetier.SqlQueryListInt64($@"SELECT distinct no_entmvt FROM ligmvt LEFT JOIN valorisationlien as vl USING(no_ligmvt)  LEFT JOIN valorisation as v USING(no_valorisation) LEFT JOIN entmvt as e USING(no_entmvt) where v.no_profil = {ContexteMetier.UserParams.No_Profil} and vl.quarantaine = 0 and e.maj > 0 and e.annulation = false and (e.flag_type < 127 and e.flag_type <> 63) and {chaineControleZero}");
+                var mouvementsMaj = ContexteMetier.SqlQueryListInt64($@"SELECT distinct no_entmvt FROM ligmvt LEFT JOIN valorisationlien as vl USING(no_ligmvt)  LEFT JOIN valorisation as v USING(no_valorisation) LEFT JOIN entmvt as e USING(no_entmvt) where v.no_profil = {ContexteMetier.UserParams.No_Profil} and vl.quarantaine = 0 and e.maj > 0 and e.annulation = false and (e.flag_type < 127 and e.flag_type <> 63) and {chaineControleZero}");
 
-                List<long> l1 = new List<long>();
-                foreach (long l2 in l)
+                List<long> mouvements = new List<long>();
+                foreach (long noEntmvt in mouvementsMaj)
                 {
-                    MetierEntrer.ChangmentDeX(ContexteMetier, "mvt", MetierEntrer.CloneType.CollectionMagasin, l2, null, null, null, null, null, false, l1);
+                    MetierEntrer.ChangmentDeX(ContexteMetier, "mvt", MetierEntrer.CloneType.CollectionMagasin, noEntmvt, null, null, null, null, null, false, mouvements);
                 }
 
-                var l2s = ContexteMetier.SqlQueryListInt64($@"SELECT distinct no_entmvt FROM ligmvt LEFT JOIN valorisationlien as vl USING(no_ligmvt)  LEFT JOIN valorisation as v USING(no_valorisation) LEFT JOIN entmvt as e USING(no_entmvt) where v.no_profil = {ContexteMetier.UserParams.No_Profil} and vl.quarantaine = 0 and e.maj = 0 and e.annulation = false and (e.flag_type < 127 and e.flag_type <> 63) and {chaineControleZero}");
+                var mouvementsSansMaj = ContexteMetier.SqlQueryListInt64($@"SELECT distinct no_entmvt FROM ligmvt LEFT JOIN valorisationlien as vl USING(no_ligmvt)  LEFT JOIN valorisation as v USING(no_valorisation) LEFT JOIN entmvt as e USING(no_entmvt) where v.no_profil = {ContexteMetier.UserParams.No_Profil} and vl.quarantaine = 0 and e.maj = 0 and e.annulation = false and (e.flag_type < 127 and e.flag_type <> 63) and {chaineControleZero}");
                 Instructions ins = new Instructions();
-                l1.AddRange(l2s);
+                mouvements.AddRange(mouvementsSansMaj);
                 ContexteMetier.SQLReader($@"SELECT distinct no_detmvt, v.pcf, v.pa
 FROM detmvt as dn
 LEFT JOIN article as an USING(no_article)
@@ -176,7 +176,7 @@ LEFT JOIN ligmvt as ln USING(no_ligmvt)
 LEFT JOIN entmvt as e USING(no_entmvt)
 LEFT JOIN valorisation as v ON(v.no_critmod = an.no_critmod and (v.no_dispotaille is null or v.no_dispotaille = an.no_dispotaille))
 LEFT JOIN valorisationlien as vl USING(no_valorisation)
-WHERE v.no_profil = {ContexteMetier.UserParams.No_Profil} and vl.quarantaine = 0 and (ln.no_ligmvtlien = vl.no_ligmvt or (e.maj = 0 and ln.no_ligmvt = vl.no_ligmvt)) and ln.no_entmvt IN({StringSQL.GenerationIN(l1)}) and {chaineControleZero}", (SQLReaderResult data) =>
+WHERE v.no_profil = {ContexteMetier.UserParams.No_Profil} and vl.quarantaine = 0 and (ln.no_ligmvtlien = vl.no_ligmvt or (e.maj = 0 and ln.no_ligmvt = vl.no_ligmvt)) and ln.no_entmvt IN({StringSQL.GenerationIN(mouvements)}) and {chaineControleZero}", (SQLReaderResult data) =>
                 {
                     List<Field> fields = new List<Field>();
                     if (!data.DataReader.IsDBNull(1) && data.DataReader.GetDecimal(1) != 0)
@@ -194,11 +194,11 @@ WHERE v.no_profil = {ContexteMetier.UserParams.No_Profil} and vl.quarantaine = 0
                 try
                 {
                     ContexteMetier.SendToReplicateur(100, ins, RepCommon.Constantes.RepPriorities.LocalAsync, RepCommon.Constantes.JobTypes.GlobalSynchrone);
-                    foreach (var l3 in l1)
+                    foreach (var noEntmvt in mouvements)
                     {
-                        if (!l2s.Contains(l3))
+                        if (!mouvementsSansMaj.Contains(noEntmvt))
                         {
-                            var rec = MetierEntrer.LoadReception(ContexteMetier, l3);
+                            var rec = MetierEntrer.LoadReception(ContexteMetier, noEntmvt);
                             rec.SetAllMajPv(false);
                             rec.Sauvegarde(ContexteMetier);
                             rec.Cloture(ContexteMetier);
@@ -234,9 +234,9 @@ WHERE v.no_profil = {ContexteMetier.UserParams.No_Profil} and vl.quarantaine = 0
             {
                 Instructions ins = new Instructions();
 
-                foreach (var l2 in ContexteMetier.SqlQueryListInt64($@"SELECT no_valorisation FROM valorisation  WHERE no_profil = {ContexteMetier.UserParams.No_Profil}"))
+                foreach (var noValorisation in ContexteMetier.SqlQueryListInt64($@"SELECT no_valorisation FROM valorisation  WHERE no_profil = {ContexteMetier.UserParams.No_Profil}"))
                 {
-                    ins.Add(new InstructionDelete("valorisation", l2.ToString()));
+                    ins.Add(new InstructionDelete("valorisation", noValorisation.ToString()));
                 }
 
                 ContexteMetier.Transaction(true);

@@ -40,7 +40,7 @@ namespace norteRo.Metier.Mouvement
             ContexteMetier.ProgressTraitment.Stats.ChangeToStep(0, DicLignes.Count);
 
             Dictionary<string, List<long>> hTagCde = new Dictionary<string, List<long>>();
-            Dictionary<string, long> hTagMAgasin = new Dictionary<string, long>();
+            Dictionary<string, long> hTagMagasin = new Dictionary<string, long>();
             List<LigneTra> AllLine = new List<LigneTra>();
             AllLine.AddRange(DicLignes.Values);
 
@@ -73,15 +73,15 @@ namespace norteRo.Metier.Mouvement
                             ContexteMetier.SQLReader($"SELECT no_entcde, no_magasin FROM entcde WHERE tag = '{line.TagCde.Replace("'", "''")}'", data =>
                             {
                                 hTagCde[line.TagCde].Add(data.DataReader.GetInt64(0));
-                                if (!hTagMAgasin.ContainsKey(line.TagCde))
-                                    hTagMAgasin.Add(line.TagCde, data.DataReader.GetInt64(1));
+                                if (!hTagMagasin.ContainsKey(line.TagCde))
+                                    hTagMagasin.Add(line.TagCde, data.DataReader.GetInt64(1));
                             });
                         }
 
                         string CleUniciteImport = CalculCleUniciteImport(line);
                         if (!DicMetierMvt.ContainsKey(CleUniciteImport))
                         {
-                            if (line.TagCde != "" && hTagMAgasin.ContainsKey(line.TagCde))
+                            if (line.TagCde != "" && hTagMagasin.ContainsKey(line.TagCde))
                             {
                                 TypeUniversalMvt UniversalMvt = TypeUniversalMvt == TypeUniversalMvt.Aucun ? line.TypeUniversalMvt : TypeUniversalMvt;
                                 switch (UniversalMvt)
@@ -94,7 +94,7 @@ namespace norteRo.Metier.Mouvement
                                             UniversalMvt = TypeUniversalMvt.EmissionVteCdeTra;
                                             metier = CreateMvt(ContexteMetier, UniversalMvt);
                                             metier.AddBonCde(ContexteMetier, hTagCde[line.TagCde].ToArray());
-                                            metier.SetMagasinReception(hTagMAgasin[line.TagCde]);
+                                            metier.SetMagasinReception(hTagMagasin[line.TagCde]);
                                             break;
                                         }
                                     case TypeUniversalMvt.CommandInterne:
@@ -105,7 +105,7 @@ namespace norteRo.Metier.Mouvement
                                             UniversalMvt = TypeUniversalMvt.PrepaVteCdeTra;
                                             metier = CreateMvt(ContexteMetier, UniversalMvt);
                                             metier.AddBonCde(ContexteMetier, hTagCde[line.TagCde].ToArray());
-                                            metier.SetMagasinReception(hTagMAgasin[line.TagCde]);
+                                            metier.SetMagasinReception(hTagMagasin[line.TagCde]);
                                             break;
                                         }
                                     default:

@@ -345,8 +345,8 @@ namespace IMailer
                             plugEntry.ControlRights(SGBDM.Replicateur.CurrentRights) && plugEntry.Name.EndsWith("-") == false/* Pas de programme exécutables! (Example: synchro web)*/)
                         {
                             string nameEntry = "";
-                            int lastSlash = plugEntry.Name.LastIndexOf('|');
-                            if (lastSlash > -1) nameEntry = plugEntry.Name.Substring(lastSlash + 1); else nameEntry = plugEntry.Name;
+                            int lastBar = plugEntry.Name.LastIndexOf('|');
+                            if (lastBar > -1) nameEntry = plugEntry.Name.Substring(lastBar + 1); else nameEntry = plugEntry.Name;
                             nameEntry = nameEntry.Replace("&", ""); //Pas de caractère & dans les nommages...
                             if (nameEntry == chantierName)
                             {

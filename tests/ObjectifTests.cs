@@ -83,8 +83,8 @@ namespace Tests
             Assert.Equal(Montant(80), Cellule(form, liste, jour, "bRealiser"));
             Assert.Equal(0.8m.ToString("P1"), Cellule(form, liste, jour, "bVariation"));
             Assert.Equal("mercredi 6", Cellule(form, liste, jour, "bJour2"));
-            Assert.Equal(Montant(50), Cellule(form, liste, jour, "bOjectifAnn_1"));
-            Assert.Equal(Montant(40), Cellule(form, liste, jour, "bRaliserAnn_1"));
+            Assert.Equal(Montant(50), Cellule(form, liste, jour, "bObjectifAnn_1"));
+            Assert.Equal(Montant(40), Cellule(form, liste, jour, "bRealiserAnn_1"));
             Assert.Equal(Montant(500), Cellule(form, liste, jour, "bObjectifC"));
             Assert.Equal(Montant(80), Cellule(form, liste, jour, "bRealiserC"));
             var semaine = liste.Items[liste.Items.IndexOf(Ligne(liste, new DateTime(2025, 3, 9))) + 1];
@@ -94,7 +94,7 @@ namespace Tests
             form.Champ<CheckBox>("vCheckMJ").Checked = false;
             Assert.Equal(31, liste.Items.Count);
             Assert.Equal("mardi 5", Cellule(form, liste, jour, "bJour2"));
-            Assert.Equal(Montant(70), Cellule(form, liste, jour, "bOjectifAnn_1"));
+            Assert.Equal(Montant(70), Cellule(form, liste, jour, "bObjectifAnn_1"));
             Assert.Equal(Montant(500), Cellule(form, liste, jour, "bObjectifC"));
 
             form.Champ<CheckBox>("vCheckTout").Checked = true;

@@ -115,8 +115,8 @@ namespace Objectif
 			this.bRealiser = new Listes.BColumnHeader();
 			this.bVariation = new Listes.BColumnHeader();
 			this.bJour2 = new Listes.BColumnHeader();
-			this.bOjectifAnn_1 = new Listes.BColumnHeader();
-			this.bRaliserAnn_1 = new Listes.BColumnHeader();
+			this.bObjectifAnn_1 = new Listes.BColumnHeader();
+			this.bRealiserAnn_1 = new Listes.BColumnHeader();
 			this.bVariationAnn_1 = new Listes.BColumnHeader();
 			this.bVariationAAnn_1 = new Listes.BColumnHeader();
 			this.bJourC = new Listes.BColumnHeader();
@@ -124,8 +124,8 @@ namespace Objectif
 			this.bRealiserC = new Listes.BColumnHeader();
 			this.bVariationC = new Listes.BColumnHeader();
 			this.bJour2C = new Listes.BColumnHeader();
-			this.bOjectifAnn_1C = new Listes.BColumnHeader();
-			this.bRaliserAnn_1C = new Listes.BColumnHeader();
+			this.bObjectifAnn_1C = new Listes.BColumnHeader();
+			this.bRealiserAnn_1C = new Listes.BColumnHeader();
 			this.bVariationAnn_1C = new Listes.BColumnHeader();
 			this.bVariationAAnn_1C = new Listes.BColumnHeader();
 			this.bColumnHeader1 = new Listes.BColumnHeader();
@@ -797,8 +797,8 @@ namespace Objectif
 			this.bRealiser,
 			this.bVariation,
 			this.bJour2,
-			this.bOjectifAnn_1,
-			this.bRaliserAnn_1,
+			this.bObjectifAnn_1,
+			this.bRealiserAnn_1,
 			this.bVariationAnn_1,
 			this.bVariationAAnn_1,
 			this.bJourC,
@@ -806,8 +806,8 @@ namespace Objectif
 			this.bRealiserC,
 			this.bVariationC,
 			this.bJour2C,
-			this.bOjectifAnn_1C,
-			this.bRaliserAnn_1C,
+			this.bObjectifAnn_1C,
+			this.bRealiserAnn_1C,
 			this.bVariationAnn_1C,
 			this.bVariationAAnn_1C,
 			this.bColumnHeader1});
@@ -872,17 +872,17 @@ namespace Objectif
 			this.bJour2.Text = "Jour N-1";
 			this.bJour2.Width = 90;
 			// 
-			// bOjectifAnn_1
+			// bObjectifAnn_1
 			// 
-			this.bOjectifAnn_1.Text = "Objectif N-1";
-			this.bOjectifAnn_1.Width = 95;
-			this.bOjectifAnn_1.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+			this.bObjectifAnn_1.Text = "Objectif N-1";
+			this.bObjectifAnn_1.Width = 95;
+			this.bObjectifAnn_1.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			// 
-			// bRaliserAnn_1
+			// bRealiserAnn_1
 			// 
-			this.bRaliserAnn_1.Text = "Réalisé N-1";
-			this.bRaliserAnn_1.Width = 95;
-			this.bRaliserAnn_1.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+			this.bRealiserAnn_1.Text = "Réalisé N-1";
+			this.bRealiserAnn_1.Width = 95;
+			this.bRealiserAnn_1.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			// 
 			// bVariationAnn_1
 			// 
@@ -927,17 +927,17 @@ namespace Objectif
 			this.bJour2C.Text = "Jour N-1";
 			this.bJour2C.Width = 90;
 			// 
-			// bOjectifAnn_1C
+			// bObjectifAnn_1C
 			// 
-			this.bOjectifAnn_1C.Text = "Objectif cumulé N-1";
-			this.bOjectifAnn_1C.Width = 115;
-			this.bOjectifAnn_1C.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+			this.bObjectifAnn_1C.Text = "Objectif cumulé N-1";
+			this.bObjectifAnn_1C.Width = 115;
+			this.bObjectifAnn_1C.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			// 
-			// bRaliserAnn_1C
+			// bRealiserAnn_1C
 			// 
-			this.bRaliserAnn_1C.Text = "Réalisé cumulé N-1";
-			this.bRaliserAnn_1C.Width = 115;
-			this.bRaliserAnn_1C.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+			this.bRealiserAnn_1C.Text = "Réalisé cumulé N-1";
+			this.bRealiserAnn_1C.Width = 115;
+			this.bRealiserAnn_1C.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			// 
 			// bVariationAnn_1C
 			// 

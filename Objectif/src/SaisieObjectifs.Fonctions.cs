@@ -39,12 +39,12 @@ namespace Objectif
 		{
 			bool relatif = vCheckRelatif.Checked;
 			Ligne.data[bVariation.Index].donnee = new object[] { Variation(Montant(Ligne, bObjectif), Montant(Ligne, bRealiser), relatif) };
-			Ligne.data[bVariationAnn_1.Index].donnee = new object[] { VariationAnn_1(Montant(Ligne, bOjectifAnn_1), Montant(Ligne, bRaliserAnn_1), relatif) };
-			Ligne.data[bVariationAAnn_1.Index].donnee = new object[] { Variation(Montant(Ligne, bRaliserAnn_1), Montant(Ligne, bRealiser), relatif) };
+			Ligne.data[bVariationAnn_1.Index].donnee = new object[] { VariationAnn_1(Montant(Ligne, bObjectifAnn_1), Montant(Ligne, bRealiserAnn_1), relatif) };
+			Ligne.data[bVariationAAnn_1.Index].donnee = new object[] { Variation(Montant(Ligne, bRealiserAnn_1), Montant(Ligne, bRealiser), relatif) };
 
 			Ligne.data[bVariationC.Index].donnee = new object[] { Variation(Montant(Ligne, bObjectifC), Montant(Ligne, bRealiserC), relatif) };
-			Ligne.data[bVariationAnn_1C.Index].donnee = new object[] { VariationAnn_1(Montant(Ligne, bOjectifAnn_1C), Montant(Ligne, bRaliserAnn_1C), relatif) };
-			Ligne.data[bVariationAAnn_1C.Index].donnee = new object[] { Variation(Montant(Ligne, bRaliserAnn_1C), Montant(Ligne, bRealiserC), relatif) };
+			Ligne.data[bVariationAnn_1C.Index].donnee = new object[] { VariationAnn_1(Montant(Ligne, bObjectifAnn_1C), Montant(Ligne, bRealiserAnn_1C), relatif) };
+			Ligne.data[bVariationAAnn_1C.Index].donnee = new object[] { Variation(Montant(Ligne, bRealiserAnn_1C), Montant(Ligne, bRealiserC), relatif) };
 		}
 
 		private static decimal Montant(BListViewItem Ligne, BColumnHeader Colonne)

@@ -68,8 +68,8 @@ namespace Objectif
 		private BColumnHeader bRealiser;
 		private BColumnHeader bVariation;
 		private BColumnHeader bJour2;
-		private BColumnHeader bOjectifAnn_1;
-		private BColumnHeader bRaliserAnn_1;
+		private BColumnHeader bObjectifAnn_1;
+		private BColumnHeader bRealiserAnn_1;
 		private BColumnHeader bVariationAnn_1;
 		private BColumnHeader bVariationAAnn_1;
 		private BColumnHeader bColumnHeader1;
@@ -78,8 +78,8 @@ namespace Objectif
 		private BColumnHeader bRealiserC;
 		private BColumnHeader bVariationC;
 		private BColumnHeader bJour2C;
-		private BColumnHeader bOjectifAnn_1C;
-		private BColumnHeader bRaliserAnn_1C;
+		private BColumnHeader bObjectifAnn_1C;
+		private BColumnHeader bRealiserAnn_1C;
 		private BColumnHeader bVariationAnn_1C;
 		private BColumnHeader bVariationAAnn_1C;
 		private VButton vPlusMois;
@@ -181,8 +181,8 @@ namespace Objectif
 			_Buffer[0].Add(this.bRealiser);
 			_Buffer[0].Add(this.bVariation);
 			_Buffer[0].Add(this.bJour2);
-			_Buffer[0].Add(this.bOjectifAnn_1);
-			_Buffer[0].Add(this.bRaliserAnn_1);
+			_Buffer[0].Add(this.bObjectifAnn_1);
+			_Buffer[0].Add(this.bRealiserAnn_1);
 			_Buffer[0].Add(this.bVariationAnn_1);
 			_Buffer[0].Add(this.bVariationAAnn_1);
 
@@ -191,8 +191,8 @@ namespace Objectif
 			_Buffer[0].Add(this.bRealiserC);
 			_Buffer[0].Add(this.bVariationC);
 			_Buffer[0].Add(this.bJour2C);
-			_Buffer[0].Add(this.bOjectifAnn_1C);
-			_Buffer[0].Add(this.bRaliserAnn_1C);
+			_Buffer[0].Add(this.bObjectifAnn_1C);
+			_Buffer[0].Add(this.bRealiserAnn_1C);
 			_Buffer[0].Add(this.bVariationAnn_1C);
 			_Buffer[0].Add(this.bVariationAAnn_1C);
 
@@ -206,12 +206,12 @@ namespace Objectif
 			_Buffer[1].Add(this.bRealiserC);
 			_Buffer[1].Add(this.bVariationC);
 			_Buffer[1].Add(this.bJour2);
-			_Buffer[1].Add(this.bOjectifAnn_1);
-			_Buffer[1].Add(this.bRaliserAnn_1);
+			_Buffer[1].Add(this.bObjectifAnn_1);
+			_Buffer[1].Add(this.bRealiserAnn_1);
 			_Buffer[1].Add(this.bVariationAnn_1);
 			_Buffer[1].Add(this.bJour2C);
-			_Buffer[1].Add(this.bOjectifAnn_1C);
-			_Buffer[1].Add(this.bRaliserAnn_1C);
+			_Buffer[1].Add(this.bObjectifAnn_1C);
+			_Buffer[1].Add(this.bRealiserAnn_1C);
 			_Buffer[1].Add(this.bVariationAnn_1C);
 
             _Buffer[1].Add(this.bVariationAAnn_1);
@@ -223,8 +223,8 @@ namespace Objectif
 			_Buffer[2].Add(this.bRealiserC);
 			_Buffer[2].Add(this.bVariationC);
 			_Buffer[2].Add(this.bJour2C);
-			_Buffer[2].Add(this.bOjectifAnn_1C);
-			_Buffer[2].Add(this.bRaliserAnn_1C);
+			_Buffer[2].Add(this.bObjectifAnn_1C);
+			_Buffer[2].Add(this.bRealiserAnn_1C);
 			_Buffer[2].Add(this.bVariationAnn_1C);
 			_Buffer[2].Add(this.bVariationAAnn_1C);
 		
@@ -234,8 +234,8 @@ namespace Objectif
 			_Buffer[2].Add(this.bRealiser);
 			_Buffer[2].Add(this.bVariation);
 			_Buffer[2].Add(this.bJour2);
-			_Buffer[2].Add(this.bOjectifAnn_1);
-			_Buffer[2].Add(this.bRaliserAnn_1);
+			_Buffer[2].Add(this.bObjectifAnn_1);
+			_Buffer[2].Add(this.bRealiserAnn_1);
 			_Buffer[2].Add(this.bVariationAnn_1);
 			_Buffer[2].Add(this.bVariationAAnn_1);
 
@@ -249,12 +249,12 @@ namespace Objectif
 			_Buffer[3].Add(this.bRealiser);
 			_Buffer[3].Add(this.bVariation);
 			_Buffer[3].Add(this.bJour2C);
-			_Buffer[3].Add(this.bOjectifAnn_1C);
-			_Buffer[3].Add(this.bRaliserAnn_1C);
+			_Buffer[3].Add(this.bObjectifAnn_1C);
+			_Buffer[3].Add(this.bRealiserAnn_1C);
 			_Buffer[3].Add(this.bVariationAnn_1C);
 			_Buffer[3].Add(this.bJour2);
-			_Buffer[3].Add(this.bOjectifAnn_1);
-			_Buffer[3].Add(this.bRaliserAnn_1);
+			_Buffer[3].Add(this.bObjectifAnn_1);
+			_Buffer[3].Add(this.bRealiserAnn_1);
 			_Buffer[3].Add(this.bVariationAnn_1);
 
 			_Buffer[3].Add(this.bVariationAAnn_1C);
@@ -327,8 +327,8 @@ namespace Objectif
 				}
 				Ligne.data[bObjectif.Index].donnee = new object[] { objectifToDo, _SymboleMonetaire };
 				Ligne.data[bRealiser.Index].donnee = new object[] { objectifDone, _SymboleMonetaire };
-				Ligne.data[bOjectifAnn_1.Index].donnee = new object[] { objectifA1ToDo, _SymboleMonetaire };
-				Ligne.data[bRaliserAnn_1.Index].donnee = new object[] { objectifA1Done, _SymboleMonetaire };
+				Ligne.data[bObjectifAnn_1.Index].donnee = new object[] { objectifA1ToDo, _SymboleMonetaire };
+				Ligne.data[bRealiserAnn_1.Index].donnee = new object[] { objectifA1Done, _SymboleMonetaire };
 
                 _TotalCumulObjToDoA += objectifToDo;
                 _TotalCumulObjToDoA1 += objectifA1ToDo;
@@ -342,8 +342,8 @@ namespace Objectif
 
                 Ligne.data[bObjectifC.Index].donnee = new object[] { _TotalCumulObjToDoA, _SymboleMonetaire };
                 Ligne.data[bRealiserC.Index].donnee = new object[] { _TotalCumulObjDoneA, _SymboleMonetaire };
-                Ligne.data[bOjectifAnn_1C.Index].donnee = new object[] { _TotalCumulObjToDoA1, _SymboleMonetaire };
-                Ligne.data[bRaliserAnn_1C.Index].donnee = new object[] { _TotalCumulObjDoneA1, _SymboleMonetaire };
+                Ligne.data[bObjectifAnn_1C.Index].donnee = new object[] { _TotalCumulObjToDoA1, _SymboleMonetaire };
+                Ligne.data[bRealiserAnn_1C.Index].donnee = new object[] { _TotalCumulObjDoneA1, _SymboleMonetaire };
 
                 _CalculSurLaLigne(Ligne);
 
@@ -401,12 +401,12 @@ namespace Objectif
 				bObjectif.ColonneEdit = false;
 			}
 			Browse.AutoFormat.ForceFormat(bObjectif, Browse.FormatHeaderType.Total, "");
-			Browse.AutoFormat.ForceFormat(bOjectifAnn_1, Browse.FormatHeaderType.Total, "");
-			Browse.AutoFormat.ForceFormat(bRaliserAnn_1, Browse.FormatHeaderType.Total, "");
+			Browse.AutoFormat.ForceFormat(bObjectifAnn_1, Browse.FormatHeaderType.Total, "");
+			Browse.AutoFormat.ForceFormat(bRealiserAnn_1, Browse.FormatHeaderType.Total, "");
 			Browse.AutoFormat.ForceFormat(bRealiser, Browse.FormatHeaderType.Total, "");
 			Browse.AutoFormat.ForceFormat(bObjectifC, Browse.FormatHeaderType.Total, "");
-			Browse.AutoFormat.ForceFormat(bOjectifAnn_1C, Browse.FormatHeaderType.Total, "");
-			Browse.AutoFormat.ForceFormat(bRaliserAnn_1C, Browse.FormatHeaderType.Total, "");
+			Browse.AutoFormat.ForceFormat(bObjectifAnn_1C, Browse.FormatHeaderType.Total, "");
+			Browse.AutoFormat.ForceFormat(bRealiserAnn_1C, Browse.FormatHeaderType.Total, "");
 			Browse.AutoFormat.ForceFormat(bRealiserC, Browse.FormatHeaderType.Total, "");
 
 			this.Text = Titre();
@@ -479,13 +479,13 @@ namespace Objectif
 
 				itemsum.data[bObjectif.Index].donnee = new object[] { _TotalCumulSemObjToDoA, _SymboleMonetaire };
 				itemsum.data[bRealiser.Index].donnee = new object[] { _TotalCumulSemObjDoneA, _SymboleMonetaire };
-				itemsum.data[bOjectifAnn_1.Index].donnee = new object[] { _TotalCumulSemObjToDoA1, _SymboleMonetaire };
-				itemsum.data[bRaliserAnn_1.Index].donnee = new object[] { _TotalCumulSemObjDoneA1, _SymboleMonetaire };
+				itemsum.data[bObjectifAnn_1.Index].donnee = new object[] { _TotalCumulSemObjToDoA1, _SymboleMonetaire };
+				itemsum.data[bRealiserAnn_1.Index].donnee = new object[] { _TotalCumulSemObjDoneA1, _SymboleMonetaire };
 
 				itemsum.data[bObjectifC.Index].donnee = new object[] { 0, "" };
 				itemsum.data[bRealiserC.Index].donnee = new object[] { 0, "" };
-				itemsum.data[bOjectifAnn_1C.Index].donnee = new object[] { 0, "" };
-				itemsum.data[bRaliserAnn_1C.Index].donnee = new object[] { 0, "" };
+				itemsum.data[bObjectifAnn_1C.Index].donnee = new object[] { 0, "" };
+				itemsum.data[bRealiserAnn_1C.Index].donnee = new object[] { 0, "" };
 
 
 				_TotalCumulSemObjToDoA = 0;
@@ -520,12 +520,12 @@ namespace Objectif
 
 				itemsum.data[bObjectif.Index].Apparence = 5;
 				itemsum.data[bRealiser.Index].Apparence = 5;
-				itemsum.data[bOjectifAnn_1.Index].Apparence = 5;
-				itemsum.data[bRaliserAnn_1.Index].Apparence = 5;
+				itemsum.data[bObjectifAnn_1.Index].Apparence = 5;
+				itemsum.data[bRealiserAnn_1.Index].Apparence = 5;
 				itemsum.data[bObjectifC.Index].Apparence = 5;
 				itemsum.data[bRealiserC.Index].Apparence = 5;
-				itemsum.data[bOjectifAnn_1C.Index].Apparence = 5;
-				itemsum.data[bRaliserAnn_1C.Index].Apparence = 5;
+				itemsum.data[bObjectifAnn_1C.Index].Apparence = 5;
+				itemsum.data[bRealiserAnn_1C.Index].Apparence = 5;
 			}
 		}
 

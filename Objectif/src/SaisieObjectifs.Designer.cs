@@ -53,7 +53,7 @@ namespace Objectif
 			this.vRObjectif = new VegaControl.VRadioButton();
 			this.vRCa = new VegaControl.VRadioButton();
 			this.vNmoins1 = new VegaControl.VNumericUpDown();
-			this.vApRepoter = new VegaControl.Templates.VButtonTemplate();
+			this.vApReporter = new VegaControl.Templates.VButtonTemplate();
 			this.vTabSJour = new VegaControl.VTabPage();
 			this.vGroupBox2 = new VegaControl.VGroupBox();
 			this.vLabel6 = new VegaControl.VLabel();
@@ -377,7 +377,7 @@ namespace Objectif
 			// 
 			// vGroupBoxNmoins1
 			// 
-			this.vGroupBoxNmoins1.Controls.Add(this.vApRepoter);
+			this.vGroupBoxNmoins1.Controls.Add(this.vApReporter);
 			this.vGroupBoxNmoins1.Controls.Add(this.vNmoins1);
 			this.vGroupBoxNmoins1.Controls.Add(this.vRCa);
 			this.vGroupBoxNmoins1.Controls.Add(this.vRObjectif);
@@ -407,12 +407,12 @@ namespace Objectif
 			this.vNmoins1.Size = new System.Drawing.Size(80, 22);
 			this.vNmoins1.Name = "vNmoins1";
 			// 
-			// vApRepoter
+			// vApReporter
 			// 
-			this.vApRepoter.Text = "Reporter";
-			this.vApRepoter.Location = new System.Drawing.Point(300, 20);
-			this.vApRepoter.Size = new System.Drawing.Size(100, 26);
-			this.vApRepoter.Name = "vApRepoter";
+			this.vApReporter.Text = "Reporter";
+			this.vApReporter.Location = new System.Drawing.Point(300, 20);
+			this.vApReporter.Size = new System.Drawing.Size(100, 26);
+			this.vApReporter.Name = "vApReporter";
 			// 
 			// vTabSJour
 			// 

@@ -107,7 +107,7 @@ namespace Objectif
 		private VTabPage vTabSJour;
 		private VGroupBox vGroupBox2;
 		private VLabel vLabel6;
-		private VegaControl.Templates.VButtonTemplate vApRepoter;
+		private VegaControl.Templates.VButtonTemplate vApReporter;
 		private VegaControl.Templates.VButtonTemplate vApSJour;
 		private LienSGBDM.UIs.FileSchema fileobjectif;
 		private LienSGBDM.UIs.SchemaNumericUpDown vSaisieJObjectif;

@@ -363,13 +363,13 @@ namespace IMailer
         /// <param name="e"></param>
         private void vMenuItemRemove_Click(object sender, EventArgs e)
         {
-            List<AttachmentItem> CPj = new List<AttachmentItem>();
+            List<AttachmentItem> itemsToRemove = new List<AttachmentItem>();
             foreach (AttachmentItem attItem in listView1.SelectedItems)
             {
-                CPj.Add(attItem);
+                itemsToRemove.Add(attItem);
                 this._PiecesJointes.Remove(attItem.Attachment.Name);
             }
-            foreach (AttachmentItem attachmentItem in CPj)
+            foreach (AttachmentItem attachmentItem in itemsToRemove)
             {
                 listView1.Items.Remove(attachmentItem);
             }
